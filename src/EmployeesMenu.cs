@@ -70,7 +70,7 @@ public class EmployeesMenu : MonoBehaviour
 		
 		// Loop index starts at 1 and card i uses pEmployees[i], so element 0 of the employee list
 		// never gets a card.
-		for (int i = 1; i <= 7; i++)
+		for (int i = 1; i <= 6; i++)
 		{
 			if (i < pEmployees.length)
 			{

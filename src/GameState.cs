@@ -66,7 +66,7 @@ public class GameState : MonoBehaviour
 		if (!YTBVars.pMusic)
 			AudioController.SetCategoryVolume("Music", 0);
 		else
-			AudioController.SetCategoryVolume("Music", YTBVars.pSFXVolume);
+			AudioController.SetCategoryVolume("Music", YTBVars.pMusicVolume);
 		Screen.fullScreen = YTBVars.pFullScreen;
 	}
 	

@@ -72,6 +72,23 @@ public class JObject : MonoBehaviour {
 		if (pPaused) Pause();
 	}
 	
+	/// <summary>
+	/// Gives the child sprites the alpha of this object's sprite, so attached parts fade with it.
+	/// </summary>
+	public void UpdateAttachedAlpha()
+	{
+		tk2dSprite compSprite = this.GetComponent<tk2dSprite>();
+		if (compSprite == null) return;
+		foreach (Transform child in transform)
+		{
+			tk2dSprite childSprite = child.GetComponent<tk2dSprite>();
+			if (childSprite == null) continue;
+			Color lColor = childSprite.color;
+			lColor.a = compSprite.color.a;
+			childSprite.color = lColor;
+		}
+	}
+	
 	public void Update()
 	{	
 		this.CheckPause();

@@ -12,7 +12,8 @@ public class Office : MonoBehaviour {
 	
 	public virtual void SetAvailableDesks () {
 		// Ids start at 1, so desk 0 is never offered; pNumDesks 5 gives desks 1 to 4. Each call
-		// appends again, so calling twice repeats ids.
+		// starts the list anew.
+		pAvailableDesks.Clear();
 		for(int i = 1; i < pNumDesks; i++){
 			pAvailableDesks.Add(i);
 		}

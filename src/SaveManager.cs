@@ -113,6 +113,7 @@ public class SaveManager : MonoBehaviour
         ES2.Save(0f, "profile" + pActiveProfile + "?tag=time");
         ES2.Save(true, "profile" + pActiveProfile + "?tag=newLevel");
         ES2.Save(0, "profile" + pActiveProfile + "?tag=monthlyRevenue");
+        ES2.Save(0, "profile" + pActiveProfile + "?tag=employeeCount");
         ES2.Save(1, "profile" + pActiveProfile + "?tag=currentOffice");
         ES2.Save(0, "profile" + pActiveProfile + "?tag=tutorial1Complete");
         ES2.Save(0, "profile" + pActiveProfile + "?tag=tutorial2Complete");

@@ -241,12 +241,11 @@ public class TabMenu : UnityEngine.MonoBehaviour
             {
                 pResearchGreys[i].SetActive(false);
                 ((UnityEngine.BoxCollider)pResearchButtons[i].GetComponent(typeof(UnityEngine.BoxCollider))).enabled = true;
-                // Descriptions are picked by index, so index 0 ("products" in types) shows the
-                // employees text and index 1 shows the products text.
+                // Descriptions are picked by index, in the order of types.
                 switch (i)
                 {
-                    case 0: textString = RenlaTia.GetString("researchEmployeesDescription"); break;
-                    case 1: textString = RenlaTia.GetString("researchProductsDescription"); break;
+                    case 0: textString = RenlaTia.GetString("researchProductsDescription"); break;
+                    case 1: textString = RenlaTia.GetString("researchEmployeesDescription"); break;
                     case 2: textString = RenlaTia.GetString("researchMiscDescription"); break;
                     default: break;
                 }

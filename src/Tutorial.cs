@@ -116,8 +116,8 @@ public class Tutorial : MonoBehaviour {
 		if (pCurrentItem.pIsArrow)
 		{
 			pArrow.SetActive (true);
-			((c)pArrow.GetComponent (typeof(c))).Stop ();
-			while (((c)pArrow.GetComponent (typeof(c))).pActive == true)
+			((BounceBehaviour)pArrow.GetComponent (typeof(BounceBehaviour))).Stop ();
+			while (((BounceBehaviour)pArrow.GetComponent (typeof(BounceBehaviour))).pActive == true)
 			{
 				yield return null;
 			}
@@ -134,8 +134,8 @@ public class Tutorial : MonoBehaviour {
 				pArrow.transform.rotation = rotation;
 				print("up");
 			}
-			((c)pArrow.GetComponent (typeof(c))).pBounceDirection = pCurrentItem.pArrowDir;
-			((c)pArrow.GetComponent (typeof(c))).Bounce ();
+			((BounceBehaviour)pArrow.GetComponent (typeof(BounceBehaviour))).pBounceDirection = pCurrentItem.pArrowDir;
+			((BounceBehaviour)pArrow.GetComponent (typeof(BounceBehaviour))).Bounce ();
 		} else
 		{
 			pArrow.SetActive (false);

@@ -6,7 +6,7 @@ using UnityEngine;
 [System.Serializable]
 public class TutorialItem
 {
-	public string Id;
+	public string pID;
 	public string pMessage;
 	public string pClickID;
 	public bool pIsArrow;

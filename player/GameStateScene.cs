@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using static SceneKit;
+
+/// <summary>
+/// Scene "GameState": the office game. Builds the object graph GameState and every script it
+/// drives expect, the way the editor laid it out: the HUD, the GameState object, the offices with
+/// their maps, the nineteen employee types with their status boxes, the menus and the cut-scene
+/// windows. Windows sit on the layers their scripts switch to with RenlaTia.ChangeActiveWindow;
+/// the options button is on "Menu Button" and answers in every window.
+///
+/// What a player clicks (paths as typed after "click"; a path may be shortened to its end):
+///   HUD:            Main HUD Panel/Opportunities Button, Products Button, Employees Button, Options Button
+///   Office:         Employees/Employee N (N = employee type 0-18, the ones hired are shown)
+///   Employee card:  Employee Card/... (see EmployeeCard), Tab Menu/Research Tab|Sell Tab|Advertise Tab|Study Tab|Motivate Tab|Close Button,
+///                   Research Options/Research Products|Research Employees|Research Misc,
+///                   Sell Options/Product Card 0-6, Advertise Options/Advertise 0-5,
+///                   Study Options/Study Research|Study Sell|Study Advertise|Study Motivate, Motivate Options/Motivate Card 1-6
+///   Dialogue:       Dialogue Box/Next Button
+///   Message box:    Message Box/Green Button, Grey Button, Red Button
+///   Boss choice:    Select Boss/Face Button 0-3, Select Boss/Done Button
+///   Naming:         type the name, then Enter Character Name/Done Button (player) or Enter Name/Done Button (hire)
+///   Menus:          Opportunities Menu/Card 0-7, Close Button; Products Menu/Close Button; Employees Menu/Close Button
+///   Opportunity:    Opportunity/Purchase Button, Cancel Button, Close Button
+///   Pickers:        Select Employee Menu/Card 1-6; Select Product Menu/Card 0-6, Close Button;
+///                   Select Advertise Menu/Card 0-6, Close Button; Select Opportunity Menu/Card 0-8
+///   Cut scenes:     Wanted Poster/Close Button, Newspaper/Close Button, Month Report/Close Button,
+///                   Promotion Report/Close Button, Final Summary/Close Button
+///   Tutorial:       Tutorial/Close Button (the bubble's close)
+///   Options:        Options/Full Screen, Music, SFX, Close Button, Quit To Main Button, Quit Game Button
+///
+/// The boss faces offered at level 0 are employee types 0, 1, 2 and 4 (pButtonValues), so the
+/// opportunities table needs an "employees0/1/2/4" hire row for each.
+/// </summary>
+public static partial class GameStateScene
+{
+	const string W1 = "Window 1";
+	const string W2 = "Window 2";
+	const string W3 = "Window 3";
+	const string W4 = "Window 4";
+	const string W5 = "Window 5";
+	const string MenuButton = "Menu Button";
+
+	/// <summary>Employee types the player may choose for a face at level 0.</summary>
+	public static readonly int[] BossChoices = { 0, 1, 2, 4 };
+
+	/// <summary>Desks per office (level 0-5; office 5 is also the level-0 intro office).</summary>
+	public static readonly int[] DesksPerOffice = { 3, 4, 5, 6, 7, 7 };
+
+	// The objects the parts below hand to each other while building.
+	static GameObject sState;
+	static GameState sGame;
+	static GameObject sGrey;
+
+	public static void Build()
+	{
+		// GameState first: its Start must run before the HUD's (HUD.Start reads the opportunities
+		// LoadGame sets), and the pending Starts run in creation order.
+		sState = Make("GameState", null, "Default");
+		sGame = sState.AddComponent<GameState>();
+
+		UICam("Main GUI Camera", W1, MenuButton);
+
+		sGrey = Off(Sprite(null, "Grey Panel", "Grey"));
+		sGrey.layer = Layer("UI");
+
+		BuildHUD();
+		BuildOffices();
+		BuildEmployees();
+		BuildOfficeExtras();
+		BuildEmployeeCardAndTabs();
+		BuildDialogueAndMessages();
+		BuildMenus();
+		BuildPickers();
+		BuildOpportunityWindow();
+		BuildNaming();
+		BuildCutScenes();
+		BuildTutorialAndOptions();
+
+		sGame.pAdvertisePrices = new int[] { 1000, 5000, 15000, 40000, 100000, 250000 };
+		sGame.pOpportunityToAdd = "employees9";
+		sGame.pGrey = sGrey;
+	}
+
+	// ------------------------------------------------------------------ HUD
+
+	static void BuildHUD()
+	{
+		GameObject hudObject = Make("Main HUD Panel", null, W1);
+		HUD hud = hudObject.AddComponent<HUD>();
+
+		GameObject month = Label(hudObject, "Label Year Month", "");
+		GameObject year = Label(hudObject, "Label Year", "");
+		Label(hudObject, "Title Cash", "Cash");
+		GameObject cash = At(Label(hudObject, "Label Cash", "$0"), -400, 350);
+		GameObject cashChange = Off(At(Label(hudObject, "Label Cash Change", ""), -400, 300));
+		cashChange.AddComponent<CashChange>();
+		Label(hudObject, "Title Salaries", "Salaries");
+		GameObject salaries = Label(hudObject, "Label Salaries", "$0");
+		Label(hudObject, "Title Promotion", "To next promotion");
+		GameObject revenue = Make("Revenue Meter", hudObject);
+		revenue.AddComponent<UISlider>();
+		Sprite(revenue, "Foreground", "Revenue Meter Fill");
+		GameObject clock = Make("Clock", hudObject);
+		clock.AddComponent<UIFilledSprite>().spriteName = "Clock Fill";
+
+		GameObject opps = Button(hudObject, "Opportunities Button", sState, "OpenOpportunitiesMenu");
+		GameObject oppsLabel = Label(opps, "Label Opportunities", "Opportunities");
+		Button(hudObject, "Products Button", sState, "OpenProductsMenu", "Products");
+		Button(hudObject, "Employees Button", sState, "OpenEmployeesMenu", "Employees");
+		GameObject options = Button(hudObject, "Options Button", sState, "OpenOptionsMenu", "Options");
+		foreach (GameObject go in Tree(options)) go.layer = Layer(MenuButton);
+		GameObject labelNew = Off(Label(opps, "Label New", "New!"));
+
+		hud.pCash = cash;
+		hud.pSalaries = salaries;
+		hud.pToNextPromotion = revenue;
+		hud.pLabelMonth = month;
+		hud.pLabelYear = year;
+		hud.pOpportunitiesLabel = oppsLabel;
+		hud.pClock = clock;
+
+		// The clock: every second (while window 1 is active) it calls HUD.UpdateClock, which adds
+		// 1/270 to the fill and ends the month when it is full.
+		JTimer clockTimer = hudObject.AddComponent<JTimer>();
+		clockTimer.pTotalTime = 1;
+		clockTimer.pActiveWindow = 1;
+		clockTimer.pActiveWindowHolder = 1;
+		clockTimer.pCallbackObject = hudObject;
+		clockTimer.pCallbackFunction = "UpdateClock";
+		clockTimer.pLoop = true;
+
+		sGame.pHUD = hudObject;
+		sGame.pHUDCash = cash;
+		sGame.pHUDCashChange = cashChange;
+		sGame.pHUDSalaries = salaries;
+		sGame.pHUDRevenue = revenue;
+		sGame.pLabelNew = labelNew;
+
+		// Banners and panels GameState shows itself.
+		GameObject endOfMonth = Off(Label(null, "End Of Month", "Weekend!"));
+		endOfMonth.layer = Layer("UI");
+		GameObject endOfMonth2 = Off(Sprite(null, "End Of Month Banner", "End Of Month"));
+		endOfMonth2.layer = Layer("UI");
+		GameObject goal = Off(Label(null, "Goal Reached", "Goal reached!"));
+		goal.layer = Layer("UI");
+		GameObject fireworks = Off(Sprite(null, "Fireworks"));
+		fireworks.layer = Layer("UI");
+		GameObject loading = Off(Make("Loading Panel", null, "UI"));
+		Sprite(loading, "Background", "Loading Background");
+		Label(loading, "Label", "Loading...");
+		GameObject white = Sprite(null, "White Panel", "White");
+		white.layer = Layer("UI");
+		white.GetComponent<UISprite>().alpha = 0f;
+		TweenAlpha flash = white.AddComponent<TweenAlpha>();
+		flash.from = 1f;
+		flash.to = 0f;
+		flash.duration = 1.5f;
+		flash.enabled = false;
+
+		sGame.pEndOfMonth = endOfMonth;
+		sGame.pEndOfMonth2 = endOfMonth2;
+		sGame.pGoalReached = goal;
+		sGame.pFireWorks = fireworks;
+		sGame.pLoadingPanel = loading;
+		sGame.pWhite = white;
+	}
+
+	// ------------------------------------------------------------------ offices
+
+	/// <summary>The office map node positions: the door, a hallway, and per desk a seat ("Up") and a spot in front of it ("Talk").</summary>
+	static float DeskX(int desk) { return -300 + desk * 110; }
+
+	static void BuildOffices()
+	{
+		for (int level = 0; level < DesksPerOffice.Length; level++)
+		{
+			int desks = DesksPerOffice[level];
+			GameObject office = Make("Office " + level, null, W1);
+			Office compOffice = office.AddComponent<Office>();
+			compOffice.pNumDesks = desks;
+			compOffice.pDeskDirection = new string[desks];
+			for (int d = 0; d < desks; d++)
+				compOffice.pDeskDirection[d] = d % 2 == 0 ? "right" : "left";
+
+			TkSprite(office, "Background");
+			for (int d = 0; d < desks; d++)
+				At(TkSprite(office, "Desk " + d), DeskX(d), 60);
+
+			JMap map = office.AddComponent<JMap>();
+			AddNode(map, "door", new Vector3(-450, -250, 0));
+			for (int d = 0; d < desks; d++)
+			{
+				AddNode(map, "hall" + d, new Vector3(DeskX(d), -150, 0));
+				AddNode(map, "desk" + d + "Talk", new Vector3(DeskX(d), -20, 0));
+				AddNode(map, "desk" + d + "Up", new Vector3(DeskX(d), 40, 0));
+				Connect(map, d == 0 ? "door" : "hall" + (d - 1), "hall" + d);
+				Connect(map, "hall" + d, "desk" + d + "Talk");
+				Connect(map, "desk" + d + "Talk", "desk" + d + "Up");
+			}
+			map.UpdateMap();
+			Off(office);
+			sGame.pOffices[level] = office;
+		}
+	}
+
+	static void AddNode(JMap map, string name, Vector3 loc)
+	{
+		map.pNodeNames.Add(name);
+		map.pNodes.Add(loc);
+		map.pShowNode.Add(true);
+		map.pNodeCount = map.pNodeNames.Count;
+	}
+
+	static void Connect(JMap map, string a, string b)
+	{
+		map.pNeighbors1.Add(a);
+		map.pNeighbors2.Add(b);
+		map.pConnectionCount = map.pNeighbors1.Count;
+	}
+
+	// ------------------------------------------------------------------ office extras
+
+	static void BuildOfficeExtras()
+	{
+		GameObject mailman = Off(Make("Mailman", null, W1));
+		mailman.AddComponent<tk2dAnimatedSprite>();
+		mailman.AddComponent<JObject>().pWindow = 1;
+		mailman.AddComponent<Walker>();
+		mailman.AddComponent<Mailman>();
+		sGame.pMailman = mailman;
+
+		GameObject poof = Off(Make("Poof", null, W1));
+		poof.AddComponent<tk2dAnimatedSprite>();
+		sGame.pPoof = poof;
+	}
+}

@@ -1,0 +1,86 @@
+using System.Collections;
+using UnityEngine;
+using Holoville.HOTween;
+using Holoville.HOTween.Plugins;
+using Array = UnityScript.Lang.Array;
+
+/// <summary>
+/// Walks its object along the office map: WalkTo finds the shortest path between two nodes of the
+/// map, moves the object's transform along it at pSpeed and sends "WalkComplete" to the object
+/// when it arrives. The move is a HOTween on the transform, so JObject and GameState can pause,
+/// play and kill it by that target.
+/// </summary>
+[System.Serializable]
+public class Walker : MonoBehaviour
+{
+	/// <summary>
+	/// The map to walk on; when unset, the map of GameState's active office is used.
+	/// </summary>
+	public JMap pCompMap;
+	/// <summary>
+	/// Units per second along the path.
+	/// </summary>
+	public float pSpeed = 150;
+	/// <summary>
+	/// True from WalkTo until the arrival is sent.
+	/// </summary>
+	public bool pWalking;
+	private int pWalkCount;
+
+	public virtual void WalkTo(string fromNode, string toNode)
+	{
+		JMap map = pCompMap;
+		if (map == null)
+			map = (JMap) ((GameState) GameObject.Find("GameState").GetComponent(typeof(GameState))).pOffice.GetComponent(typeof(JMap));
+
+		// A new walk replaces the one under way.
+		Stop();
+		pWalking = true;
+		pWalkCount++;
+
+		// An unknown node or a destination with no route ends the walk where it is; the arrival
+		// still comes, one frame later, so callers can set their state after WalkTo returns.
+		Array path = null;
+		if (map.GetNode(fromNode) != null && map.GetNode(toNode) != null)
+			path = map.FindPath(fromNode, toNode) as Array;
+		if (path == null || path.length == 0) {
+			if (map.GetNode(toNode) != null)
+				transform.position = (Vector3) ((Hashtable) map.GetNode(toNode))["loc"];
+			StartCoroutine(ArriveNextFrame(pWalkCount));
+			return;
+		}
+
+		// FindPath leaves the start node out, so it is put back in front before smoothing.
+		path.Unshift(map.GetNode(fromNode));
+		Vector3[] points = map.GetSmoothPath(path, path.length);
+
+		HOTween.To(transform, pSpeed, new TweenParms()
+			.Prop("position", new PlugVector3Path(points, PathType.Linear))
+			.SpeedBased()
+			.Ease(EaseType.Linear)
+			.OnComplete(Arrived));
+	}
+
+	/// <summary>
+	/// Ends the walk under way where the object stands, without an arrival.
+	/// </summary>
+	public virtual void Stop()
+	{
+		HOTween.Kill(transform);
+		pWalking = false;
+	}
+
+	private IEnumerator ArriveNextFrame(int walk)
+	{
+		yield return null;
+		// A walk started or stopped in the meantime has replaced this one.
+		if (walk == pWalkCount && pWalking)
+			Arrived();
+	}
+
+	private void Arrived()
+	{
+		pWalking = false;
+		gameObject.SendMessage("WalkComplete", SendMessageOptions.DontRequireReceiver);
+	}
+}

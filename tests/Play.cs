@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Boots the start the way a player runs it, in a fresh temporary save folder, and drives it
+/// with the player's typed commands.
+/// </summary>
+public static class Play
+{
+	/// <summary>A first start: empty save folder, main menu loaded, one frame run.</summary>
+	public static string Start()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		ES2.saveFolder = dir;
+		Restart();
+		return dir;
+	}
+
+	/// <summary>The next start of the program on the same save folder: a new run from scratch.</summary>
+	public static void Restart()
+	{
+		Engine.Reset();
+		// What a new process starts with: the game's statics and the audio device.
+		YTBVars.pSplashShown = false;
+		JVars.pActiveWindow = 1;
+		JVars.pData.Clear();
+		AudioController.categoryVolumes.Clear();
+		AudioController.playing.Clear();
+		AudioController.music = null;
+		Scenes.Register();
+		Application.LoadLevel("MainState");
+		Engine.Frame();
+	}
+
+	/// <summary>A first start past the splash with one profile made: the main panel shows it.</summary>
+	public static string StartWithProfile(string name)
+	{
+		string dir = Start();
+		Do("click Splash", "type " + name, "click Enter Name Panel/Button Done");
+		return dir;
+	}
+
+	/// <summary>Runs typed commands in order and returns what they print.</summary>
+	public static string Do(params string[] lines)
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (string line in lines)
+			sb.AppendLine(Commands.Execute(line));
+		return sb.ToString();
+	}
+
+	/// <summary>The text of the label at path, or null when it is not on screen.</summary>
+	public static string Text(string path)
+	{
+		GameObject go = Commands.Find(path);
+		return go == null ? null : go.GetComponent<UILabel>().text;
+	}
+
+	public static bool Shown(string path)
+	{
+		return Commands.Find(path) != null;
+	}
+}
