@@ -15,8 +15,8 @@ public static partial class GameStateScene
 
 	static void BuildEmployeeCardAndTabs()
 	{
-		GameObject card = Make("Employee Card", null, W1);
-		BuildEmployeeCard(card);
+		GameObject card = Off(Make("Employee Card", null, W1));
+		BuildEmployeeCard(card, true);
 		sGame.pEmployeeCard = card;
 
 		// The task tabs. TabMenu.Start sets the tab positions Open needs, so the menu is active when
@@ -99,14 +99,46 @@ public static partial class GameStateScene
 	}
 
 	/// <summary>
-	/// An employee card: the active employee's card and the cards in the employee menus share
-	/// this layout.
+	/// An employee card: the active employee's card (active true: larger face, close and cancel
+	/// buttons) and the cards in the employee menus share this layout.
 	/// </summary>
-	static void BuildEmployeeCard(GameObject card)
+	static void BuildEmployeeCard(GameObject card, bool active = false)
 	{
 		EmployeeCard compCard = card.AddComponent<EmployeeCard>();
-		compCard.pTaskShort = Label(card, "Task Short", "");
-		compCard.pTaskLong = Label(card, "Task Long", "");
+		compCard.pFaceSize = active ? "L" : "S";
+		Sprite(card, "Background", "Employee Card");
+		compCard.pFace = Sprite(card, "Face", "Silhouette " + compCard.pFaceSize);
+		compCard.pLabelName = Label(card, "Name", "");
+		GameObject info = Make("Info", card);
+		compCard.pInfo = info;
+		Label(info, "Title Research", "Research");
+		compCard.pLabelResearch = Label(info, "Research", "");
+		Label(info, "Title Sell", "Sell");
+		compCard.pLabelSell = Label(info, "Sell", "");
+		Label(info, "Title Advertise", "Advertise");
+		compCard.pLabelAdvertise = Label(info, "Advertise", "");
+		Label(info, "Title Motivate", "Motivate");
+		compCard.pLabelMotivate = Label(info, "Motivate", "");
+		Label(info, "Title Salary", "Salary");
+		compCard.pLabelSalary = Label(info, "Salary", "");
+		Label(info, "Title Energy", "Energy");
+		compCard.pEnergyBar = Make("Energy Bar", info);
+		compCard.pEnergyBar.AddComponent<UIFilledSprite>().spriteName = "Energy Fill";
+		compCard.pLabelEnergy = Label(info, "Energy", "");
+		compCard.pEffectIcon = Sprite(info, "Effect Icon");
+		compCard.pTaskShort = Label(info, "Task Short", "");
+		compCard.pTaskLong = Label(info, "Task Long", "");
+		compCard.pProgressBar = Make("Progress Bar", info);
+		compCard.pProgressBar.AddComponent<UISlider>();
+		Sprite(compCard.pProgressBar, "Fill", "Progress Fill");
+		compCard.pEmpty = Label(card, "Empty", "Empty desk");
+		compCard.pLocked = Sprite(card, "Locked", "Lock");
+		compCard.pGrey = Sprite(card, "Grey");
+		if (active)
+		{
+			compCard.pButtonCancel = Button(card, "Cancel Button", card, "CancelClick", "Cancel task");
+			compCard.pButtonClose = Button(card, "Close Button", card, "CloseClick", "Close");
+		}
 	}
 
 	/// <summary>A product card: name, profit stars, icon, popularity meter, grey and lock.</summary>

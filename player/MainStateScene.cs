@@ -28,10 +28,11 @@ public static class MainStateScene
 		GameObject main = Make("Main Panel", null, "Window 1");
 		GameObject profile = Button(main, "Button Profile", state, "DropDownClick");
 		GameObject activeName = Label(profile, "Label", "");
-		GameObject play = Button(main, "Button Play", state, "Play", "Play");
-		Button(main, "Button Options", state, "OpenOptionsMenu", "Options");
-		Button(main, "Button Credits", state, "OpenCreditsMenu", "Credits");
-		Button(main, "Button Quit", state, "QuitGame", "Quit");
+		GameObject play = Button(main, "Button Play", state, "Play");
+		LocalLabel(play, "Label", "play");
+		LocalLabel(Button(main, "Button Options", state, "OpenOptionsMenu"), "Label", "options");
+		LocalLabel(Button(main, "Button Credits", state, "OpenCreditsMenu"), "Label", "credits");
+		LocalLabel(Button(main, "Button Quit", state, "QuitGame"), "Label", "quit");
 
 		// The profiles drop-down: three slots, each another profile or "create profile".
 		GameObject dropDown = Off(Make("Drop Down Panel", null, "Window 1"));
@@ -48,13 +49,13 @@ public static class MainStateScene
 
 		// The name prompt: the typed name shows on the input's label, which CreateProfile reads.
 		GameObject enterName = Off(Make("Enter Name Panel", null, "Window 1"));
-		Label(enterName, "Label Title", "Enter your name");
+		LocalLabel(enterName, "Label Title", "enterYourName");
 		GameObject input = Input(enterName, "Input Name");
 		GameObject nameLabel = input.transform.Find("Label").gameObject;
 		Caret caret = Sprite(input, "Caret").AddComponent<Caret>();
 		caret.pLabel = nameLabel;
 		caret.pXOffset = 2;
-		Button(enterName, "Button Done", state, "CreateProfile", "Done");
+		LocalLabel(Button(enterName, "Button Done", state, "CreateProfile"), "Label", "done");
 
 		// The message box: green = button 1, grey = button 1 in grey style, red = button 2.
 		GameObject box = Off(Make("Message Box", null, "Window 4"));
@@ -72,17 +73,20 @@ public static class MainStateScene
 		// Options: each checkbox acts at once through its switch; Close saves them.
 		GameObject optionsMenu = Off(Make("Options Menu", null, "Window 5"));
 		Options options = optionsMenu.AddComponent<Options>();
-		Label(optionsMenu, "Label Title", "Options");
-		options.pFullScreenBox = Checkbox(optionsMenu, "Checkbox Full Screen", optionsMenu, "SwitchFullScreen", "Full Screen");
-		options.pMusicBox = Checkbox(optionsMenu, "Checkbox Music", optionsMenu, "SwitchMusic", "Music");
-		options.pSFXBox = Checkbox(optionsMenu, "Checkbox SFX", optionsMenu, "SwitchSFX", "Sound Effects");
+		LocalLabel(optionsMenu, "Label Title", "options");
+		options.pFullScreenBox = Checkbox(optionsMenu, "Checkbox Full Screen", optionsMenu, "SwitchFullScreen");
+		LocalLabel(options.pFullScreenBox, "Label", "fullScreen");
+		options.pMusicBox = Checkbox(optionsMenu, "Checkbox Music", optionsMenu, "SwitchMusic");
+		LocalLabel(options.pMusicBox, "Label", "music");
+		options.pSFXBox = Checkbox(optionsMenu, "Checkbox SFX", optionsMenu, "SwitchSFX");
+		LocalLabel(options.pSFXBox, "Label", "sfx");
 		LocalLabel(Button(optionsMenu, "Button Close", optionsMenu, "Close"), "Label", "close");
 		options.pGreyPanel = grey;
 
 		// Credits.
 		GameObject creditsMenu = Off(Make("Credits Menu", null, "Window 4"));
 		Credits credits = creditsMenu.AddComponent<Credits>();
-		Label(creditsMenu, "Label Title", "Credits");
+		LocalLabel(creditsMenu, "Label Title", "credits");
 		Label(creditsMenu, "Label Text", "Design, code, art and sound by the game's team. Thanks for playing!");
 		LocalLabel(Button(creditsMenu, "Button Close", creditsMenu, "Close"), "Label", "close");
 		credits.pGreyPanel = grey;
@@ -90,7 +94,7 @@ public static class MainStateScene
 		// The loading panel that slides in before the game scene loads.
 		GameObject loading = Off(Make("Loading Panel", null, "UI"));
 		Sprite(loading, "Loading Background");
-		Label(loading, "Label", "Loading...");
+		LocalLabel(loading, "Label", "loading");
 
 		menu.pSaveManager = saveManager;
 		menu.pUICamera = GameObject.Find("Main GUI Camera");

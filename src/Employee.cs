@@ -400,7 +400,8 @@ public class Employee : MonoBehaviour
 	public virtual void ActionComplete()
 	{
 		if (pTask == "motivate") {
-			StartCoroutine(ReturnFromMotivate());
+			if (pStatus == "talking")
+				StartCoroutine(ReturnFromMotivate());
 			return;
 		}
 		if (!IsWorking())
@@ -467,8 +468,8 @@ public class Employee : MonoBehaviour
 		case "advertise":
 			pCompGameState.StopAdvertising(taskVar);
 			if (pCompGameState.pProducts[taskVar] != null) {
-				// Type 0 with advertise 50 raises popularity by 0.05, type 5 with advertise 99 by 0.45.
-				float increase = (0.05f + 0.05f * pAdvertiseType) * (0.5f + pAdvertise * 0.01f) * Boost("advertiseBoost");
+				// Type 0 with advertise 50 raises popularity by 0.1, type 5 with advertise 99 by 0.89.
+				float increase = (0.1f + 0.1f * pAdvertiseType) * (0.5f + pAdvertise * 0.01f) * Boost("advertiseBoost");
 				pCompGameState.CompleteAdvertise(pAdvertiseType.ToString(), taskVar, increase);
 			}
 			break;
@@ -781,7 +782,8 @@ public class Employee : MonoBehaviour
 		}
 		Play(fired ? "fired" : "talkLoop");
 		yield return new WaitForSeconds(2);
-		if (!cameIn) {
+		// The one fired in the office stays where it is for whoever called it.
+		if (fired && !cameIn) {
 			pTask = "none";
 			yield break;
 		}

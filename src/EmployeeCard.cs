@@ -19,7 +19,6 @@ using UnityEngine;
 ///  - on the active card: pButtonCancel (a click calls CancelClick) and pButtonClose (a click calls
 ///    CloseClick).
 /// A menu card that can be clicked holds a BoxCollider on its own object; Disable turns it off.
-/// The "strings" table needs taskResearch, taskSell, taskAdvertise, taskStudy and taskMotivate.
 /// </summary>
 [Serializable()]
 public class EmployeeCard : MonoBehaviour {
@@ -227,25 +226,25 @@ public class EmployeeCard : MonoBehaviour {
 		if(pLabelEnergy!=null) ((UILabel) pLabelEnergy.GetComponent(typeof(UILabel))).text = ((int) pCompEmployee.pEnergy).ToString();
 	}
 	
-	// the task under way in short ("taskSell") and long, which adds what it is done on: the
-	// advertised product or the co-worker being motivated
+	// the task under way in short, its name ("sell"), and long, which adds what it is done on:
+	// the advertised product or the co-worker being motivated
 	private void SetTaskText (){
 		
 		string shortText = "";
 		string longText = "";
 		if(IsBusy())
 		{
-			shortText = RenlaTia.GetString("task" + pCompEmployee.pTask.Substring(0, 1).ToUpper() + pCompEmployee.pTask.Substring(1));
+			shortText = RenlaTia.GetString(pCompEmployee.pTask);
 			longText = shortText;
 			if(pCompEmployee.pTask == "advertise" && pCompEmployee.pProductIncrease != null && RenlaTia.GetData("products", pCompEmployee.pProductIncrease, "name") != null)
 			{
-				longText = shortText + " " + RenlaTia.GetData("products", pCompEmployee.pProductIncrease, "name");
+				longText = shortText + ": " + RenlaTia.GetData("products", pCompEmployee.pProductIncrease, "name");
 			}
 			else if(pCompEmployee.pTask == "motivate")
 			{
 				int targetID = pCompEmployee.IsMotivating();
 				if(targetID >= 0 && targetID < pCompGameState.pEmployees.length)
-					longText = shortText + " " + ((Employee) ((GameObject) pCompGameState.pEmployees[targetID]).GetComponent(typeof(Employee))).pName;
+					longText = shortText + ": " + ((Employee) ((GameObject) pCompGameState.pEmployees[targetID]).GetComponent(typeof(Employee))).pName;
 			}
 		}
 		if(pTaskShort!=null) ((UILabel) pTaskShort.GetComponent(typeof(UILabel))).text = shortText;

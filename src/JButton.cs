@@ -40,6 +40,10 @@ public class JButton : MonoBehaviour
 		pMatte = matte;
 		gameObject.GetComponent<JMouse>().Setup(gameObject, this, string.Empty, pActiveWindow, pMatte);
 	}
+	// JMouse reports to these three; each hands on to JMouseEvent.
+	public void JOnClick () { JMouseEvent("mouseUp", name); }
+	public void JMouseEnter () { JMouseEvent("mouseEnter", name); }
+	public void JMouseExit () { JMouseEvent("mouseExit", name); }
 	public void JMouseEvent (string @event, string name)
 	{
 		// Window 0 makes the button respond in every window; any other value only responds while

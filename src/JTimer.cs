@@ -44,7 +44,8 @@ public class JTimer : MonoBehaviour {
 		this.pActiveWindowHolder = window;
 		this.pTotalTime = totalTime;
 		this.pComplete = false;
-		this.pPaused = true;
+		this.pPaused = window != 0;
+		this.pPauseStartTime = Time.time;
 		this.pTimerStart = Time.time;
 		this.pCallbackFunction = callbackFunction;
 		this.pCallbackObject = callbackObject as GameObject;

@@ -215,10 +215,7 @@ public class JTween : MonoBehaviour
 		{
 			// Fading out from 1 to 0 at 0.25 gives -0.25, then +1 = 0.75.
 			lAlpha = ((Convert.ToSingle(vars["alpha"]) - ((float) vars["alphaStart"])) * percentComplete);
-			if (lAlpha < 0)
-			{
-				lAlpha += (float) vars["alphaStart"];
-			}
+			lAlpha += (float) vars["alphaStart"];
 		}
 		else
 		{

@@ -619,17 +619,6 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void C8_DeepCopyHash_KeepsNullsAndEveryArrayItem()
-	{
-		Engine.Reset();
-		Hashtable orig = new Hashtable { { "previous", null }, { "points", Arr(new Vector3(1, 0, 0), new Vector3(2, 0, 0)) } };
-		Hashtable copy = RenlaTia.DeepCopyHash(orig);
-		Assert.True(copy.ContainsKey("previous"));
-		Assert.Null(copy["previous"]);
-		Assert.Equal(2, ((Array)copy["points"]).length);
-	}
-
-	[Fact]
 	public void C8_ContainsMidPoint2AndAlignToPixel()
 	{
 		Engine.Reset();

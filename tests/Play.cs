@@ -9,12 +9,16 @@ using UnityEngine;
 /// </summary>
 public static class Play
 {
+	static string sLastDir;
+
 	/// <summary>A first start: empty save folder, main menu loaded, one frame run.</summary>
 	public static string Start()
 	{
+		if (sLastDir != null && Directory.Exists(sLastDir))
+			Directory.Delete(sLastDir, true);
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
-		ES2.saveFolder = dir;
+		ES2.saveFolder = sLastDir = dir;
 		Restart();
 		return dir;
 	}
@@ -25,6 +29,9 @@ public static class Play
 		Engine.Reset();
 		// What a new process starts with: the game's statics and the audio device.
 		YTBVars.pSplashShown = false;
+		YTBVars.pLevelIntro = false;
+		YTBVars.pTutorial = null;
+		YTBVars.pBossBonus = null;
 		JVars.pActiveWindow = 1;
 		JVars.pData.Clear();
 		AudioController.categoryVolumes.Clear();
@@ -40,6 +47,14 @@ public static class Play
 	{
 		string dir = Start();
 		Do("click Splash", "type " + name, "click Enter Name Panel/Button Done");
+		return dir;
+	}
+
+	/// <summary>A first start with one profile, then Play: scene "GameState" loaded for it.</summary>
+	public static string StartGame(string name)
+	{
+		string dir = StartWithProfile(name);
+		Do("click Main Panel/Button Play", "wait 1");
 		return dir;
 	}
 
