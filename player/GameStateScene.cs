@@ -7,31 +7,39 @@ using static SceneKit;
 /// Scene "GameState": the office game. Builds the object graph GameState and every script it
 /// drives expect, the way the editor laid it out: the HUD, the GameState object, the offices with
 /// their maps, the nineteen employee types with their status boxes, the menus and the cut-scene
-/// windows. Windows sit on the layers their scripts switch to with RenlaTia.ChangeActiveWindow;
-/// the options button is on "Menu Button" and answers in every window.
+/// windows. Windows sit on the layers their scripts switch to with RenlaTia.ChangeActiveWindow
+/// (dialogue, menus, naming, reports, newspaper: 2; opportunity, pickers, wanted poster: 3;
+/// message box, final summary: 4; options: 5; HUD, office, employee card, task tabs, boss
+/// choice: 1); the options button is on "Menu Button" and answers in every window.
 ///
 /// What a player clicks (paths as typed after "click"; a path may be shortened to its end):
 ///   HUD:            Main HUD Panel/Opportunities Button, Products Button, Employees Button, Options Button
-///   Office:         Employees/Employee N (N = employee type 0-18, the ones hired are shown)
-///   Employee card:  Employee Card/... (see EmployeeCard), Tab Menu/Research Tab|Sell Tab|Advertise Tab|Study Tab|Motivate Tab|Close Button,
+///                   (Revenue Meter/Value and Clock/Value read out the promotion meter and the month's clock)
+///   Office:         Employees/Employee N (N = the employee type 0-18; its Name Tag shows the name)
+///   Employee card:  Employee Card/Close Button, Employee Card/Cancel Button (a busy employee)
+///   Task tabs:      Tab Menu/Research Tab|Sell Tab|Advertise Tab|Study Tab|Motivate Tab|Close Button,
 ///                   Research Options/Research Products|Research Employees|Research Misc,
 ///                   Sell Options/Product Card 0-6, Advertise Options/Advertise 0-5,
-///                   Study Options/Study Research|Study Sell|Study Advertise|Study Motivate, Motivate Options/Motivate Card 1-6
+///                   Study Options/Study Research|Study Sell|Study Advertise|Study Motivate,
+///                   Motivate Options/Motivate Card 1-6 (card i = pEmployees[i])
 ///   Dialogue:       Dialogue Box/Next Button
-///   Message box:    Message Box/Green Button, Grey Button, Red Button
+///   Message box:    Message Box/Green Button (yes / close), Grey Button, Red Button (no)
 ///   Boss choice:    Select Boss/Face Button 0-3, Select Boss/Done Button
 ///   Naming:         type the name, then Enter Character Name/Done Button (player) or Enter Name/Done Button (hire)
-///   Menus:          Opportunities Menu/Card 0-7, Close Button; Products Menu/Close Button; Employees Menu/Close Button
-///   Opportunity:    Opportunity/Purchase Button, Cancel Button, Close Button
+///   Menus:          Opportunities Menu/Card 0-7, Close Button; Products Menu/Close Button
+///                   (cards: Product Menu Card 0-6); Employees Menu/Card 1-6, Close Button
+///   Opportunity:    Opportunity/Purchase Button, Cancel Button, Close Button (Cant Afford Button takes no clicks)
 ///   Pickers:        Select Employee Menu/Card 1-6; Select Product Menu/Card 0-6, Close Button;
 ///                   Select Advertise Menu/Card 0-6, Close Button; Select Opportunity Menu/Card 0-8
 ///   Cut scenes:     Wanted Poster/Close Button, Newspaper/Close Button, Month Report/Close Button,
 ///                   Promotion Report/Close Button, Final Summary/Close Button
-///   Tutorial:       Tutorial/Close Button (the bubble's close)
+///   Tutorial:       Tutorial/Close Button (the bubble's close); "click" alone clicks the empty screen
 ///   Options:        Options/Full Screen, Music, SFX, Close Button, Quit To Main Button, Quit Game Button
 ///
 /// The boss faces offered at level 0 are employee types 0, 1, 2 and 4 (pButtonValues), so the
-/// opportunities table needs an "employees0/1/2/4" hire row for each.
+/// opportunities table needs an "employees0/1/2/4" hire row for each. The debug key A adds
+/// GameState.pOpportunityToAdd: "misc1", or the id in the environment variable
+/// GAME_DEBUG_OPPORTUNITY.
 /// </summary>
 public static partial class GameStateScene
 {
@@ -78,8 +86,14 @@ public static partial class GameStateScene
 		BuildCutScenes();
 		BuildTutorialAndOptions();
 
+		// The options window and the loading panel cover the options button.
+		CoveredBy cover = sGame.pHUD.transform.Find("Options Button").gameObject.AddComponent<CoveredBy>();
+		cover.pBlockers = new GameObject[] { sGame.pOptionsMenu, sGame.pLoadingPanel };
+
 		sGame.pAdvertisePrices = new int[] { 1000, 5000, 15000, 40000, 100000, 250000 };
-		sGame.pOpportunityToAdd = "employees9";
+		// What the debug key A adds (an inspector value in the editor): GAME_DEBUG_OPPORTUNITY, else
+		// a harmless repeatable one.
+		sGame.pOpportunityToAdd = Environment.GetEnvironmentVariable("GAME_DEBUG_OPPORTUNITY") ?? "misc1";
 		sGame.pGrey = sGrey;
 	}
 
@@ -102,8 +116,10 @@ public static partial class GameStateScene
 		GameObject revenue = Make("Revenue Meter", hudObject);
 		revenue.AddComponent<UISlider>();
 		Sprite(revenue, "Foreground", "Revenue Meter Fill");
+		Readout(revenue, "Value", revenue);
 		GameObject clock = Make("Clock", hudObject);
 		clock.AddComponent<UIFilledSprite>().spriteName = "Clock Fill";
+		Readout(clock, "Value", clock);
 
 		GameObject opps = Button(hudObject, "Opportunities Button", sState, "OpenOpportunitiesMenu");
 		GameObject oppsLabel = Label(opps, "Label Opportunities", "Opportunities");
@@ -169,7 +185,10 @@ public static partial class GameStateScene
 
 	// ------------------------------------------------------------------ offices
 
-	/// <summary>The office map node positions: the door, a hallway, and per desk a seat ("Up") and a spot in front of it ("Talk").</summary>
+	/// <summary>
+	/// The office map: the door, a hallway ("hall<N>"), and per desk N its seat ("desk<N>"), the
+	/// spot beside it ("desk<N>Up") and the spot in front where a visitor stands ("desk<N>Talk").
+	/// </summary>
 	static float DeskX(int desk) { return -300 + desk * 110; }
 
 	static void BuildOffices()
@@ -193,11 +212,13 @@ public static partial class GameStateScene
 			for (int d = 0; d < desks; d++)
 			{
 				AddNode(map, "hall" + d, new Vector3(DeskX(d), -150, 0));
-				AddNode(map, "desk" + d + "Talk", new Vector3(DeskX(d), -20, 0));
-				AddNode(map, "desk" + d + "Up", new Vector3(DeskX(d), 40, 0));
+				AddNode(map, "desk" + d + "Talk", new Vector3(DeskX(d), -30, 0));
+				AddNode(map, "desk" + d + "Up", new Vector3(DeskX(d) + 45, 20, 0));
+				AddNode(map, "desk" + d, new Vector3(DeskX(d), 60, 0));
 				Connect(map, d == 0 ? "door" : "hall" + (d - 1), "hall" + d);
 				Connect(map, "hall" + d, "desk" + d + "Talk");
 				Connect(map, "desk" + d + "Talk", "desk" + d + "Up");
+				Connect(map, "desk" + d + "Up", "desk" + d);
 			}
 			map.UpdateMap();
 			Off(office);
@@ -228,11 +249,33 @@ public static partial class GameStateScene
 		mailman.AddComponent<tk2dAnimatedSprite>();
 		mailman.AddComponent<JObject>().pWindow = 1;
 		mailman.AddComponent<Walker>();
+		mailman.AddComponent<JTween>();
 		mailman.AddComponent<Mailman>();
 		sGame.pMailman = mailman;
 
 		GameObject poof = Off(Make("Poof", null, W1));
 		poof.AddComponent<tk2dAnimatedSprite>();
 		sGame.pPoof = poof;
+	}
+}
+
+/// <summary>
+/// Stands for the window that covers a button: while any of pBlockers is on screen, the button's
+/// collider is off, as the covering window's collider would catch the click in the editor's
+/// scene. (The click stand-in does not model one collider hiding another.)
+/// </summary>
+public class CoveredBy : MonoBehaviour
+{
+	public GameObject[] pBlockers = new GameObject[0];
+
+	public virtual void Update()
+	{
+		bool covered = false;
+		foreach (GameObject blocker in pBlockers)
+			if (blocker != null && blocker.activeInHierarchy)
+				covered = true;
+		Collider collider = GetComponent<Collider>();
+		if (collider != null && collider.enabled == covered)
+			collider.enabled = !covered;
 	}
 }

@@ -41,6 +41,7 @@ public static partial class GameStateScene
 		enter.pInput = SceneKit.Input(window, "Name Input");
 		enter.pNameLabel = enter.pInput.transform.Find("Label").gameObject;
 		enter.pCaret = Sprite(window, "Caret");
+		enter.pCaret.AddComponent<BlinkBehaviour>();
 		if (withInfo)
 		{
 			GameObject panel = Make("Employee Panel", window);
@@ -118,11 +119,14 @@ public static partial class GameStateScene
 		compScreen.pLabelRight = Label(screen, "Label Right", "");
 		compScreen.pRevenueIcon = Sprite(screen, "Revenue Icon");
 		compScreen.pLabelRevenue = Label(screen, "Revenue", "$0");
+		compScreen.pLabelRevenue.AddComponent<DigitAnimation>();
 		compScreen.pTotalIcon = Sprite(screen, "Total Icon");
 		compScreen.pLabelTotal = Label(screen, "Total", "$0");
+		compScreen.pLabelTotal.AddComponent<DigitAnimation>();
 		compScreen.pMeter = Make("Meter", screen);
 		compScreen.pMeter.AddComponent<UISlider>();
 		Sprite(compScreen.pMeter, "Fill", "Promotion Meter");
+		Readout(compScreen.pMeter, "Value", compScreen.pMeter);
 		for (int i = 0; i < 6; i++)
 		{
 			compScreen.pPosters[i] = Sprite(screen, "Poster " + i, "poster_sillouette");

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityScript.Lang;
 using static SceneKit;
 
 /// <summary>
@@ -14,6 +15,9 @@ public static partial class GameStateScene
 
 	static void BuildEmployees()
 	{
+		// The employee table, as GameState.Start loads it, for the types' starting values.
+		try { RenlaTia.XMLToData("employees", "employees"); }
+		catch (Exception ex) { Debug.Log("employee table not loaded at build: " + ex.Message); }
 		GameObject staff = Make("Employees", null, W1);
 		GameObject boxes = Make("Status Boxes", null, W1);
 		for (int type = 0; type < sGame.pEmployeeTypes.Length; type++)
@@ -34,6 +38,7 @@ public static partial class GameStateScene
 		compBox.pProgressBar = Make("Progress Bar", box);
 		compBox.pProgressBar.AddComponent<UISlider>();
 		Sprite(compBox.pProgressBar, "Fill", "Progress Fill");
+		Readout(compBox.pProgressBar, "Value", compBox.pProgressBar);
 		compBox.pLabel = Label(box, "Label", "");
 		// The task timer: counts while window 1 is active; StatusBox.SetAction sets its length and
 		// starts it, and at the end it calls StatusBox.ActionComplete.
@@ -56,6 +61,17 @@ public static partial class GameStateScene
 		employee.AddComponent<JObject>().pWindow = 1;
 		compEmployee.pType = type;
 		compEmployee.pGender = Female.Contains(type) ? "f" : "m";
+		// The values the editor held for this type: its table row (the player boss keeps them;
+		// a hire gets them again from GameState.HireEmployee).
+		if (JVars.pData["employees"] != null && RenlaTia.GetData("employees", type.ToString(), "research") != null)
+		{
+			compEmployee.pGender = RenlaTia.GetData("employees", type.ToString(), "gender");
+			compEmployee.pResearch = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "research"));
+			compEmployee.pSell = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "sell"));
+			compEmployee.pAdvertise = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "advertise"));
+			compEmployee.pMotivate = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "motivate"));
+			compEmployee.SetSalary();
+		}
 		// A click on the employee reaches Employee.JOnClick through its JMouse.
 		JMouse mouse = employee.AddComponent<JMouse>();
 		mouse.pCallbackObject = employee;
@@ -63,10 +79,27 @@ public static partial class GameStateScene
 		GameObject sprite = Make("Sprite", employee);
 		sprite.AddComponent<tk2dAnimatedSprite>();
 		compEmployee.pEmployee = sprite;
+		// A name tag over the head, so a player sees whose body this is.
+		At(Label(employee, "Name Tag", ""), 0, 100, -1).AddComponent<NameTag>();
 		GameObject marker = At(Make("Exclamation", employee), 0, 80, -1);
 		marker.AddComponent<UISprite>().spriteName = "Exclamation";
 		marker.AddComponent<Exclamation>();
 		compEmployee.pExclamationPoint = Off(marker);
 		return Off(employee);
+	}
+}
+
+/// <summary>
+/// The label over an employee's head: shows the name of the Employee on its parent (scene
+/// furniture for the text screen, where there is no art to tell people apart).
+/// </summary>
+public class NameTag : MonoBehaviour
+{
+	public virtual void Update()
+	{
+		Employee employee = transform.parent != null ? transform.parent.GetComponent<Employee>() : null;
+		UILabel label = GetComponent<UILabel>();
+		if (employee != null && label != null && label.text != (employee.pName ?? ""))
+			label.text = employee.pName ?? "";
 	}
 }

@@ -131,6 +131,7 @@ public static partial class GameStateScene
 		compCard.pProgressBar = Make("Progress Bar", info);
 		compCard.pProgressBar.AddComponent<UISlider>();
 		Sprite(compCard.pProgressBar, "Fill", "Progress Fill");
+		Readout(compCard.pProgressBar, "Value", compCard.pProgressBar);
 		compCard.pEmpty = Label(card, "Empty", "Empty desk");
 		compCard.pLocked = Sprite(card, "Locked", "Lock");
 		compCard.pGrey = Sprite(card, "Grey");
@@ -139,6 +140,14 @@ public static partial class GameStateScene
 			compCard.pButtonCancel = Button(card, "Cancel Button", card, "CancelClick", "Cancel task");
 			compCard.pButtonClose = Button(card, "Close Button", card, "CloseClick", "Close");
 		}
+	}
+
+	/// <summary>A label under parent that reads out meter's value as a percentage.</summary>
+	static GameObject Readout(GameObject parent, string name, GameObject meter)
+	{
+		GameObject label = Label(parent, name, "");
+		label.AddComponent<MeterReadout>().pMeter = meter;
+		return label;
 	}
 
 	/// <summary>A product card: name, profit stars, icon, popularity meter, grey and lock.</summary>
@@ -164,6 +173,7 @@ public static partial class GameStateScene
 		compCard.pMeter = Make("Meter", compCard.pMeterPanel);
 		compCard.pMeter.AddComponent<UIFilledSprite>().spriteName = "meter_prod_cold_tall";
 		compCard.pMeterIcon = Sprite(compCard.pMeterPanel, "Meter Icon", "meter_iceicon");
+		Readout(compCard.pMeterPanel, "Popularity", compCard.pMeter);
 		compCard.pGrey = Sprite(card, "Grey");
 		compCard.pLock = Sprite(card, "Lock");
 		return card;
@@ -279,7 +289,7 @@ public static partial class GameStateScene
 			ProductMeter compMeter = meter.AddComponent<ProductMeter>();
 			compMeter.pMeter = Sprite(meter, "Fill", "meter_prod_cold_tall");
 			compMeter.pIcon = Sprite(meter, "Icon", "meter_iceicon");
-			compMeter.pMeterValue = Label(meter, "Value", "");
+			compMeter.pMeterValue = Readout(meter, "Value", meter);
 			info.pMeter = meter;
 		}
 		return go;
@@ -398,5 +408,33 @@ public class HideAfterStart : MonoBehaviour
 	public virtual void Start()
 	{
 		gameObject.SetActive(false);
+	}
+}
+
+/// <summary>
+/// A label reading out a meter as a percentage (scene furniture for the text screen, where a bar
+/// cannot be seen): the UISlider's value or the UIFilledSprite's fill of pMeter.
+/// </summary>
+public class MeterReadout : MonoBehaviour
+{
+	public GameObject pMeter;
+
+	public virtual void Update()
+	{
+		if (pMeter == null)
+			return;
+		float value;
+		UISlider slider = pMeter.GetComponent<UISlider>();
+		UIFilledSprite fill = pMeter.GetComponent<UIFilledSprite>();
+		if (slider != null)
+			value = slider.sliderValue;
+		else if (fill != null)
+			value = fill.fillAmount;
+		else
+			return;
+		string text = (int) System.Math.Round(value * 100) + "%";
+		UILabel label = GetComponent<UILabel>();
+		if (label != null && label.text != text)
+			label.text = text;
 	}
 }

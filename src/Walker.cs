@@ -33,10 +33,14 @@ public class Walker : MonoBehaviour
 		if (map == null)
 			map = (JMap) ((GameState) GameObject.Find("GameState").GetComponent(typeof(GameState))).pOffice.GetComponent(typeof(JMap));
 
-		// A new walk replaces the one under way.
+		// A new walk replaces the one under way and goes on from where the object is; otherwise
+		// the walk starts at fromNode.
+		bool underWay = pWalking;
 		Stop();
 		pWalking = true;
 		pWalkCount++;
+		if (!underWay && map.GetNode(fromNode) != null)
+			transform.position = (Vector3) ((Hashtable) map.GetNode(fromNode))["loc"];
 
 		// An unknown node or a destination with no route ends the walk where it is; the arrival
 		// still comes, one frame later, so callers can set their state after WalkTo returns.
