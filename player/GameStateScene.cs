@@ -38,8 +38,7 @@ using static SceneKit;
 ///
 /// The boss faces offered at level 0 are employee types 0, 1, 2 and 4 (pButtonValues), so the
 /// opportunities table needs an "employees0/1/2/4" hire row for each. The debug key A adds
-/// GameState.pOpportunityToAdd: "misc1", or the id in the environment variable
-/// GAME_DEBUG_OPPORTUNITY.
+/// GameState.pOpportunityToAdd, "misc1".
 /// </summary>
 public static partial class GameStateScene
 {
@@ -91,9 +90,8 @@ public static partial class GameStateScene
 		cover.pBlockers = new GameObject[] { sGame.pOptionsMenu, sGame.pLoadingPanel };
 
 		sGame.pAdvertisePrices = new int[] { 1000, 5000, 15000, 40000, 100000, 250000 };
-		// What the debug key A adds (an inspector value in the editor): GAME_DEBUG_OPPORTUNITY, else
-		// a harmless repeatable one.
-		sGame.pOpportunityToAdd = Environment.GetEnvironmentVariable("GAME_DEBUG_OPPORTUNITY") ?? "misc1";
+		// What the debug key A adds (an inspector value in the editor).
+		sGame.pOpportunityToAdd = "misc1";
 		sGame.pGrey = sGrey;
 	}
 

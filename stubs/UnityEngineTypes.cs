@@ -154,9 +154,10 @@ namespace UnityEngine
 		public static float deltaTime { get { return Engine.FrameTime; } }
 	}
 
+	// The log goes to standard error, as Unity's goes to its log file and not to the screen.
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
+		public static void Log(object message) { Console.Error.WriteLine(message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message) { Log(message); }
 	}
 

@@ -58,6 +58,33 @@ public static class Play
 		return dir;
 	}
 
+	/// <summary>A new game at level 0 as a player starts it: profile, boss face 1 named "Bob",
+	/// the intro conversations, the wanted poster; tutorial 1 has just begun.</summary>
+	public static string NewGame()
+	{
+		string dir = StartGame("Alice");
+		Do("click Select Boss/Face Button 1", "click Select Boss/Done Button", "wait 1", "type Bob",
+			"click Enter Character Name/Done Button", "wait 6");
+		for (int i = 0; i < 8; i++) Do("click Dialogue Box/Next Button");
+		Do("wait 12");
+		for (int i = 0; i < 3; i++) Do("click Dialogue Box/Next Button");
+		Do("wait 30", "click Wanted Poster/Close Button", "wait 2");
+		return dir;
+	}
+
+	/// <summary>NewGame, then tutorial 1 played through: "Carl" (employee type 9) hired, his
+	/// research reported, the tutorial closed.</summary>
+	public static string AfterTutorial1()
+	{
+		string dir = NewGame();
+		Do("click", "click Main HUD Panel/Opportunities Button", "wait 2", "click Opportunities Menu/Card 0", "wait 2",
+			"click Opportunity/Purchase Button", "wait 3", "type Carl", "click Enter Name/Done Button", "wait 7",
+			"click Dialogue Box/Next Button", "wait 2", "click Employees/Employee 9", "wait 1",
+			"click Research Options/Research Products", "wait 17", "click Employees/Employee 9", "wait 3",
+			"click Opportunity/Close Button", "wait 3", "click Tutorial/Close Button", "wait 1");
+		return dir;
+	}
+
 	/// <summary>Runs typed commands in order and returns what they print.</summary>
 	public static string Do(params string[] lines)
 	{
