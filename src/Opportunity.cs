@@ -1075,6 +1075,9 @@ public class Opportunity : MonoBehaviour
 		case "StudyBoost":
 			StudyBoost( pEmployeeIDHolder );
 			break;
+		case "SpeedBoost":
+			SpeedBoost( pEmployeeIDHolder );
+			break;
 		case "AllBoost":
 			AllBoost( pEmployeeIDHolder );
 			break;
