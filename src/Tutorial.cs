@@ -74,6 +74,9 @@ public class Tutorial : MonoBehaviour {
 			yield break;
 		}
 		pCurrentItem = pTutorialItems [ pCurrentID ];
+		// Counted as soon as it is taken, so its expected click made during the delay below leads
+		// on to the next step.
+		pCurrentID++;
 		// A "none" step hides the bubble and only advances the index, so the next step waits for a
 		// later Click or ShowNextItem call.
 		if (pCurrentItem.pMessage == "none")
@@ -81,7 +84,6 @@ public class Tutorial : MonoBehaviour {
 			pArrow.SetActive (false);
 			pBubble.SetActive (false);
 			pMessage.SetActive (false);
-			pCurrentID++;
 			yield break;
 		}
 		if (pCurrentItem.pClickID == "isDialogue")
@@ -101,7 +103,6 @@ public class Tutorial : MonoBehaviour {
 			dialogue.Add ( "name", "??????" );
 			scr.AddDialogue ( dialogue );
 			((DialogueBox)pDialogue.GetComponent (typeof(DialogueBox))).Open ();
-			pCurrentID++;
 			yield break;
 		}
 		pArrow.SetActive (false);
@@ -156,7 +157,6 @@ public class Tutorial : MonoBehaviour {
 		{
 			pClose.SetActive(false);
 		}
-		pCurrentID++;
 	}
 	
 	/// <summary>

@@ -124,6 +124,18 @@ public class GameFlowTests
 	}
 
 	[Fact]
+	public void G2_TheExpectedClickMadeBeforeTheStepShowsStillLeadsOn()
+	{
+		Play.NewGame();
+		// The card is clicked at once, within step tut1-2's one-second delay.
+		Play.Do("click", "click Main HUD Panel/Opportunities Button", "click Opportunities Menu/Card 0", "wait 2");
+		Play.Do("click Opportunity/Purchase Button", "wait 3");
+		Assert.True(Play.Shown("Enter Name/Done Button"));
+		Assert.Equal(Tut("tut1-4"), Play.Text("Tutorial/Message"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void G2_Tutorial2StartsAtLevel1WithCashForAnAdvertAndRefusesOtherClicks()
 	{
 		// A game left at level 1 during tutorial 2 with no cash (the promotion there is G15's).
