@@ -32,7 +32,7 @@ public static class Commands
 	}
 
 	/// <summary>Clicks the object at path (or the empty screen when no path), then lets half a second pass.</summary>
-	public static string Click(string path)
+	static string Click(string path)
 	{
 		if (path.Length == 0)
 		{
@@ -50,7 +50,7 @@ public static class Commands
 		return "clicked " + full;
 	}
 
-	public static string Type(string text)
+	static string Type(string text)
 	{
 		if (!UICamera.Type(text))
 			return "no text field is selected";
@@ -59,7 +59,7 @@ public static class Commands
 	}
 
 	/// <summary>Presses a key for one frame: a letter, a digit, "-", "=", a key name (Escape, Return...), or ctrl+key.</summary>
-	public static string Key(string key)
+	static string Key(string key)
 	{
 		if (key.Length == 0)
 			return "key what? (e.g. key a, key 1, key Escape, key ctrl+a)";
@@ -80,7 +80,7 @@ public static class Commands
 		return "pressed " + key;
 	}
 
-	public static string Wait(string seconds)
+	static string Wait(string seconds)
 	{
 		float s;
 		if (!float.TryParse(seconds, NumberStyles.Float, CultureInfo.InvariantCulture, out s) || s < 0)
@@ -116,7 +116,7 @@ public static class Commands
 				clicks.AppendLine("  " + path + (box != null ? (box.isChecked ? " [x]" : " [ ]") : ""));
 		}
 		StringBuilder sb = new StringBuilder();
-		sb.AppendLine("Scene " + Application.loadedLevelName + ", window " + JVarsWindow());
+		sb.AppendLine("Scene " + Application.loadedLevelName + ", window " + JVars.pActiveWindow);
 		sb.Append("Labels:\n").Append(labels);
 		sb.Append("Sprites:\n").Append(sprites);
 		sb.Append("Clickable:\n").Append(clicks);
@@ -157,11 +157,6 @@ public static class Commands
 		return "";
 	}
 
-	static string JVarsWindow()
-	{
-		return JVars.pActiveWindow.ToString();
-	}
-
 	/// <summary>
 	/// The active object at path: GameObject.Find first, else an active object whose full path
 	/// is path or ends with "/" + path.
@@ -184,7 +179,7 @@ public static class Commands
 	}
 
 	/// <summary>Every object active in the hierarchy, roots in creation order, each tree depth first.</summary>
-	public static IEnumerable<GameObject> ActiveObjects()
+	static IEnumerable<GameObject> ActiveObjects()
 	{
 		List<GameObject> result = new List<GameObject>();
 		foreach (GameObject root in Roots())

@@ -50,10 +50,10 @@ public static partial class GameStateScene
 	const string MenuButton = "Menu Button";
 
 	/// <summary>Employee types the player may choose for a face at level 0.</summary>
-	public static readonly int[] BossChoices = { 0, 1, 2, 4 };
+	static readonly int[] BossChoices = { 0, 1, 2, 4 };
 
 	/// <summary>Desks per office (level 0-5; office 5 is also the level-0 intro office).</summary>
-	public static readonly int[] DesksPerOffice = { 3, 4, 5, 6, 7, 7 };
+	static readonly int[] DesksPerOffice = { 3, 4, 5, 6, 7, 7 };
 
 	// The objects the parts below hand to each other while building.
 	static GameObject sState;
@@ -69,8 +69,7 @@ public static partial class GameStateScene
 
 		UICam("Main GUI Camera", W1, MenuButton);
 
-		sGrey = Off(Sprite(null, "Grey Panel", "Grey"));
-		sGrey.layer = Layer("UI");
+		sGrey = Off(OnLayer(Sprite(null, "Grey Panel", "Grey"), "UI"));
 
 		BuildHUD();
 		BuildOffices();
@@ -111,10 +110,7 @@ public static partial class GameStateScene
 		Label(hudObject, "Title Salaries", "Salaries");
 		GameObject salaries = Label(hudObject, "Label Salaries", "$0");
 		Label(hudObject, "Title Promotion", "To next promotion");
-		GameObject revenue = Make("Revenue Meter", hudObject);
-		revenue.AddComponent<UISlider>();
-		Sprite(revenue, "Foreground", "Revenue Meter Fill");
-		Readout(revenue, "Value", revenue);
+		GameObject revenue = Meter(hudObject, "Revenue Meter", "Foreground", "Revenue Meter Fill");
 		GameObject clock = Make("Clock", hudObject);
 		clock.AddComponent<UIFilledSprite>().spriteName = "Clock Fill";
 		Readout(clock, "Value", clock);
@@ -137,13 +133,7 @@ public static partial class GameStateScene
 
 		// The clock: every second (while window 1 is active) it calls HUD.UpdateClock, which adds
 		// 1/270 to the fill and ends the month when it is full.
-		JTimer clockTimer = hudObject.AddComponent<JTimer>();
-		clockTimer.pTotalTime = 1;
-		clockTimer.pActiveWindow = 1;
-		clockTimer.pActiveWindowHolder = 1;
-		clockTimer.pCallbackObject = hudObject;
-		clockTimer.pCallbackFunction = "UpdateClock";
-		clockTimer.pLoop = true;
+		Timer(hudObject, 1, 1, "UpdateClock", true);
 
 		sGame.pHUD = hudObject;
 		sGame.pHUDCash = cash;
@@ -153,19 +143,14 @@ public static partial class GameStateScene
 		sGame.pLabelNew = labelNew;
 
 		// Banners and panels GameState shows itself.
-		GameObject endOfMonth = Off(Label(null, "End Of Month", "Weekend!"));
-		endOfMonth.layer = Layer("UI");
-		GameObject endOfMonth2 = Off(Sprite(null, "End Of Month Banner", "End Of Month"));
-		endOfMonth2.layer = Layer("UI");
-		GameObject goal = Off(Label(null, "Goal Reached", "Goal reached!"));
-		goal.layer = Layer("UI");
-		GameObject fireworks = Off(Sprite(null, "Fireworks"));
-		fireworks.layer = Layer("UI");
+		GameObject endOfMonth = Off(OnLayer(Label(null, "End Of Month", "Weekend!"), "UI"));
+		GameObject endOfMonth2 = Off(OnLayer(Sprite(null, "End Of Month Banner", "End Of Month"), "UI"));
+		GameObject goal = Off(OnLayer(Label(null, "Goal Reached", "Goal reached!"), "UI"));
+		GameObject fireworks = Off(OnLayer(Sprite(null, "Fireworks"), "UI"));
 		GameObject loading = Off(Make("Loading Panel", null, "UI"));
 		Sprite(loading, "Background", "Loading Background");
 		Label(loading, "Label", "Loading...");
-		GameObject white = Sprite(null, "White Panel", "White");
-		white.layer = Layer("UI");
+		GameObject white = OnLayer(Sprite(null, "White Panel", "White"), "UI");
 		white.GetComponent<UISprite>().alpha = 0f;
 		TweenAlpha flash = white.AddComponent<TweenAlpha>();
 		flash.from = 1f;

@@ -42,20 +42,8 @@ public static partial class GameStateScene
 		enter.pNameLabel = enter.pInput.transform.Find("Label").gameObject;
 		enter.pCaret = Sprite(window, "Caret");
 		enter.pCaret.AddComponent<BlinkBehaviour>();
-		if (withInfo)
-		{
-			GameObject panel = Make("Employee Panel", window);
-			EmployeeInfoFields(panel, panel.AddComponent<EmployeeInfo>());
-			enter.pEmployeePanel = panel;
-		}
-		else
-		{
-			// The player's own face, without stats.
-			GameObject panel = Make("Employee Panel", window);
-			EmployeeInfo info = panel.AddComponent<EmployeeInfo>();
-			info.pFace = Sprite(panel, "Face", "Silhouette S");
-			enter.pEmployeePanel = panel;
-		}
+		// The player sees only its own face; a hire's panel has the stats too.
+		enter.pEmployeePanel = EmployeeInfoObject(window, withInfo);
 		enter.pDoneButton = Button(window, "Done Button", window, "Done", "Done");
 		enter.pGreyPanel = sGrey;
 		return window;
@@ -123,10 +111,7 @@ public static partial class GameStateScene
 		compScreen.pTotalIcon = Sprite(screen, "Total Icon");
 		compScreen.pLabelTotal = Label(screen, "Total", "$0");
 		compScreen.pLabelTotal.AddComponent<DigitAnimation>();
-		compScreen.pMeter = Make("Meter", screen);
-		compScreen.pMeter.AddComponent<UISlider>();
-		Sprite(compScreen.pMeter, "Fill", "Promotion Meter");
-		Readout(compScreen.pMeter, "Value", compScreen.pMeter);
+		compScreen.pMeter = Meter(screen, "Meter", "Fill", "Promotion Meter");
 		for (int i = 0; i < 6; i++)
 		{
 			compScreen.pPosters[i] = Sprite(screen, "Poster " + i, "poster_sillouette");

@@ -10,9 +10,6 @@ using static SceneKit;
 /// </summary>
 public static partial class GameStateScene
 {
-	/// <summary>The employee types drawn as women (pGender "f"); the rest are "m".</summary>
-	static readonly System.Collections.Generic.List<int> Female = new System.Collections.Generic.List<int> { 0, 2, 6, 7, 10, 11, 15 };
-
 	static void BuildEmployees()
 	{
 		// The employee table, as GameState.Start loads it, for the types' starting values.
@@ -35,21 +32,11 @@ public static partial class GameStateScene
 		GameObject box = Make("Status Box " + type, parent);
 		StatusBox compBox = box.AddComponent<StatusBox>();
 		box.AddComponent<JObject>().pWindow = 1;
-		compBox.pProgressBar = Make("Progress Bar", box);
-		compBox.pProgressBar.AddComponent<UISlider>();
-		Sprite(compBox.pProgressBar, "Fill", "Progress Fill");
-		Readout(compBox.pProgressBar, "Value", compBox.pProgressBar);
+		compBox.pProgressBar = Meter(box, "Progress Bar", "Fill", "Progress Fill");
 		compBox.pLabel = Label(box, "Label", "");
 		// The task timer: counts while window 1 is active; StatusBox.SetAction sets its length and
 		// starts it, and at the end it calls StatusBox.ActionComplete.
-		JTimer timer = box.AddComponent<JTimer>();
-		timer.pTotalTime = 100000;
-		timer.pActiveWindow = 1;
-		timer.pActiveWindowHolder = 1;
-		timer.pCallbackObject = box;
-		timer.pCallbackFunction = "ActionComplete";
-		timer.pLoop = false;
-		compBox.pCompProgressTimer = timer;
+		compBox.pCompProgressTimer = Timer(box, 100000, 1, "ActionComplete", false);
 		return Off(box);
 	}
 
@@ -60,16 +47,16 @@ public static partial class GameStateScene
 		Employee compEmployee = employee.AddComponent<Employee>();
 		employee.AddComponent<JObject>().pWindow = 1;
 		compEmployee.pType = type;
-		compEmployee.pGender = Female.Contains(type) ? "f" : "m";
 		// The values the editor held for this type: its table row (the player boss keeps them;
 		// a hire gets them again from GameState.HireEmployee).
-		if (JVars.pData["employees"] != null && RenlaTia.GetData("employees", type.ToString(), "research") != null)
+		string id = type.ToString();
+		if (JVars.pData["employees"] != null && RenlaTia.GetData("employees", id, "research") != null)
 		{
-			compEmployee.pGender = RenlaTia.GetData("employees", type.ToString(), "gender");
-			compEmployee.pResearch = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "research"));
-			compEmployee.pSell = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "sell"));
-			compEmployee.pAdvertise = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "advertise"));
-			compEmployee.pMotivate = UnityBuiltins.parseInt(RenlaTia.GetData("employees", type.ToString(), "motivate"));
+			compEmployee.pGender = RenlaTia.GetData("employees", id, "gender");
+			compEmployee.pResearch = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "research"));
+			compEmployee.pSell = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "sell"));
+			compEmployee.pAdvertise = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "advertise"));
+			compEmployee.pMotivate = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "motivate"));
 			compEmployee.SetSalary();
 		}
 		// A click on the employee reaches Employee.JOnClick through its JMouse.

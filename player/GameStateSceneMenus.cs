@@ -8,9 +8,6 @@ using static SceneKit;
 /// </summary>
 public static partial class GameStateScene
 {
-	/// <summary>The advertise stat each of the six adverts needs.</summary>
-	public static readonly int[] AdvertiseStats = { 0, 20, 35, 50, 65, 80 };
-
 	// ------------------------------------------------------------------ employee card and tabs
 
 	static void BuildEmployeeCardAndTabs()
@@ -66,7 +63,8 @@ public static partial class GameStateScene
 			tabMenu.pAdvertiseGreys[i] = Sprite(button, "Grey");
 			tabMenu.pAdvertiseInfo[i] = Label(button, "Info", "");
 		}
-		tabMenu.pAdvertiseStats = (int[])AdvertiseStats.Clone();
+		// The advertise stat each advert needs.
+		tabMenu.pAdvertiseStats = new int[] { 0, 20, 35, 50, 65, 80 };
 
 		// Study: research, sell, advertise, motivate.
 		GameObject study = tabMenu.pOptions[3];
@@ -84,12 +82,7 @@ public static partial class GameStateScene
 		GameObject motivate = tabMenu.pOptions[4];
 		for (int i = 1; i <= 6; i++)
 		{
-			GameObject coworker = Make("Motivate Card " + i, motivate);
-			Clickable(coworker);
-			JMessageOnClick click = coworker.AddComponent<JMessageOnClick>();
-			click.targetObject = sState;
-			click.functionName = "ActionMotivate";
-			click.param = i;
+			GameObject coworker = ParamButton(motivate, "Motivate Card " + i, sState, "ActionMotivate", i);
 			BuildEmployeeCard(coworker);
 			tabMenu.pEmployeeCards[i - 1] = coworker;
 		}
@@ -111,16 +104,11 @@ public static partial class GameStateScene
 		compCard.pLabelName = Label(card, "Name", "");
 		GameObject info = Make("Info", card);
 		compCard.pInfo = info;
-		Label(info, "Title Research", "Research");
-		compCard.pLabelResearch = Label(info, "Research", "");
-		Label(info, "Title Sell", "Sell");
-		compCard.pLabelSell = Label(info, "Sell", "");
-		Label(info, "Title Advertise", "Advertise");
-		compCard.pLabelAdvertise = Label(info, "Advertise", "");
-		Label(info, "Title Motivate", "Motivate");
-		compCard.pLabelMotivate = Label(info, "Motivate", "");
-		Label(info, "Title Salary", "Salary");
-		compCard.pLabelSalary = Label(info, "Salary", "");
+		compCard.pLabelResearch = StatLabel(info, "Research");
+		compCard.pLabelSell = StatLabel(info, "Sell");
+		compCard.pLabelAdvertise = StatLabel(info, "Advertise");
+		compCard.pLabelMotivate = StatLabel(info, "Motivate");
+		compCard.pLabelSalary = StatLabel(info, "Salary");
 		Label(info, "Title Energy", "Energy");
 		compCard.pEnergyBar = Make("Energy Bar", info);
 		compCard.pEnergyBar.AddComponent<UIFilledSprite>().spriteName = "Energy Fill";
@@ -128,10 +116,7 @@ public static partial class GameStateScene
 		compCard.pEffectIcon = Sprite(info, "Effect Icon");
 		compCard.pTaskShort = Label(info, "Task Short", "");
 		compCard.pTaskLong = Label(info, "Task Long", "");
-		compCard.pProgressBar = Make("Progress Bar", info);
-		compCard.pProgressBar.AddComponent<UISlider>();
-		Sprite(compCard.pProgressBar, "Fill", "Progress Fill");
-		Readout(compCard.pProgressBar, "Value", compCard.pProgressBar);
+		compCard.pProgressBar = Meter(info, "Progress Bar", "Fill", "Progress Fill");
 		compCard.pEmpty = Label(card, "Empty", "Empty desk");
 		compCard.pLocked = Sprite(card, "Locked", "Lock");
 		compCard.pGrey = Sprite(card, "Grey");
@@ -140,6 +125,23 @@ public static partial class GameStateScene
 			compCard.pButtonCancel = Button(card, "Cancel Button", card, "CancelClick", "Cancel task");
 			compCard.pButtonClose = Button(card, "Close Button", card, "CloseClick", "Close");
 		}
+	}
+
+	/// <summary>A stat's title label ("Title " + stat) and, returned, the empty label for its value.</summary>
+	static GameObject StatLabel(GameObject parent, string stat)
+	{
+		Label(parent, "Title " + stat, stat);
+		return Label(parent, stat, "");
+	}
+
+	/// <summary>A meter (UISlider) called name, with its fill sprite and a readout of its value.</summary>
+	static GameObject Meter(GameObject parent, string name, string fillName, string fillSprite)
+	{
+		GameObject meter = Make(name, parent);
+		meter.AddComponent<UISlider>();
+		Sprite(meter, fillName, fillSprite);
+		Readout(meter, "Value", meter);
+		return meter;
 	}
 
 	/// <summary>A label under parent that reads out meter's value as a percentage.</summary>
@@ -362,10 +364,7 @@ public static partial class GameStateScene
 		opp.pLabelDescription = Label(window, "Description", "");
 		opp.pLabelEffect = Label(window, "Effect", "");
 
-		GameObject employeePanel = Make("Employee Panel", window);
-		EmployeeInfo info = employeePanel.AddComponent<EmployeeInfo>();
-		EmployeeInfoFields(employeePanel, info);
-		opp.pEmployeePanel = employeePanel;
+		opp.pEmployeePanel = EmployeeInfoObject(window, true);
 		// Not yet held, so the product panel has no popularity meter.
 		opp.pProductPanel = ProductInfoObject(Make("Product Panel", window), false);
 
@@ -384,18 +383,24 @@ public static partial class GameStateScene
 		sGame.pOpportunity = window;
 	}
 
-	static void EmployeeInfoFields(GameObject panel, EmployeeInfo info)
+	/// <summary>
+	/// An employee type's info panel, "Employee Panel" under parent: the face and, withStats, the
+	/// name and the four stats.
+	/// </summary>
+	static GameObject EmployeeInfoObject(GameObject parent, bool withStats)
 	{
+		GameObject panel = Make("Employee Panel", parent);
+		EmployeeInfo info = panel.AddComponent<EmployeeInfo>();
 		info.pFace = Sprite(panel, "Face", "Silhouette S");
-		info.pName = Label(panel, "Name", "");
-		Label(panel, "Title Research", "Research");
-		info.pResearch = Label(panel, "Research", "");
-		Label(panel, "Title Sell", "Sell");
-		info.pSell = Label(panel, "Sell", "");
-		Label(panel, "Title Advertise", "Advertise");
-		info.pAdvertise = Label(panel, "Advertise", "");
-		Label(panel, "Title Motivate", "Motivate");
-		info.pMotivate = Label(panel, "Motivate", "");
+		if (withStats)
+		{
+			info.pName = Label(panel, "Name", "");
+			info.pResearch = StatLabel(panel, "Research");
+			info.pSell = StatLabel(panel, "Sell");
+			info.pAdvertise = StatLabel(panel, "Advertise");
+			info.pMotivate = StatLabel(panel, "Motivate");
+		}
+		return panel;
 	}
 }
 

@@ -196,6 +196,22 @@ public static class SceneKit
 	}
 
 	/// <summary>
+	/// A JTimer on go as the editor sets one up: it counts while window is active and then calls
+	/// callback on go (again and again when loop).
+	/// </summary>
+	public static JTimer Timer(GameObject go, float totalTime, int window, string callback, bool loop)
+	{
+		JTimer timer = go.AddComponent<JTimer>();
+		timer.pTotalTime = totalTime;
+		timer.pActiveWindow = window;
+		timer.pActiveWindowHolder = window;
+		timer.pCallbackObject = go;
+		timer.pCallbackFunction = callback;
+		timer.pLoop = loop;
+		return timer;
+	}
+
+	/// <summary>
 	/// The NGUI event camera: a root object called name whose UICamera passes clicks to the
 	/// listed layers (the scripts narrow it with RenlaTia.ChangeActiveWindow).
 	/// </summary>

@@ -73,7 +73,8 @@ public class Employee : MonoBehaviour
 	/// </summary>
 	public bool pMotivateFreeze;
 
-	//Effect from an opportunity, counted down in clock ticks; "none" when there is none
+	//Effect from an opportunity, counted down in clock ticks; "none" when there is none (SetEffect
+	//turns an empty one into "none")
 	public string pEffect = "none";
 	public string pEffectVar = "0";
 	public int pEffectCounter;
@@ -90,12 +91,14 @@ public class Employee : MonoBehaviour
 	private string pTaskVar = "";
 	private int pAdvertiseType;
 	private GameObject pMotivateTarget;
+	// The node under the employee, or the one it left while walking.
 	private string pLastNode = "";
 	private string pWalkTarget = "";
 	private float pLastClockTime;
 	private bool pExclamationPlaced;
 	private Vector3 pExclamationStart;
 	private GameState pCompGameState;
+	private HUD pCompHUD;
 	private StatusBox pCompStatusBox;
 	private Walker pCompWalker;
 	private tk2dAnimatedSprite pCompSprite;
@@ -108,6 +111,7 @@ public class Employee : MonoBehaviour
 	public virtual void Init()
 	{
 		pCompGameState = (GameState) GameObject.Find("GameState").GetComponent(typeof(GameState));
+		pCompHUD = (HUD) pCompGameState.pHUD.GetComponent(typeof(HUD));
 		pCompMap = (JMap) pCompGameState.pOffice.GetComponent(typeof(JMap));
 		pCompWalker = (Walker) GetComponent(typeof(Walker));
 		if (pCompWalker == null)
@@ -130,7 +134,7 @@ public class Employee : MonoBehaviour
 		pOpportunityEarned = "none";
 		pMotivateTarget = null;
 		pMotivateFreeze = false;
-		pLastClockTime = ((HUD) pCompGameState.pHUD.GetComponent(typeof(HUD))).pTime;
+		pLastClockTime = pCompHUD.pTime;
 
 		if (pIsNew) {
 			// A newcomer starts at the door: a hire walks in at once, a boss waits for its entrance.
@@ -161,7 +165,7 @@ public class Employee : MonoBehaviour
 		if (pCompGameState == null)
 			return;
 		// HUD.UpdateClock moves the clock on by one tick at a time, and only while the game runs.
-		float clock = ((HUD) pCompGameState.pHUD.GetComponent(typeof(HUD))).pTime;
+		float clock = pCompHUD.pTime;
 		if (clock != pLastClockTime) {
 			pLastClockTime = clock;
 			ClockTick();
@@ -170,7 +174,7 @@ public class Employee : MonoBehaviour
 
 	private void ClockTick()
 	{
-		if (HasEffect() && pEffectCounter > 0) {
+		if (pEffect != "none" && pEffectCounter > 0) {
 			pEffectCounter--;
 			if (pEffectCounter == 0)
 				StartCoroutine(RemoveEffect(true));
@@ -205,14 +209,12 @@ public class Employee : MonoBehaviour
 	private void Walk(string toNode)
 	{
 		// Mid-way there is no node under the employee, so the walk starts from the one it left.
-		string fromNode = pCurrentNode != "" ? pCurrentNode : pLastNode;
-		pLastNode = fromNode;
 		pCurrentNode = "";
 		pWalkTarget = toNode;
 		pStatus = "walking";
 		Play("walk");
 		pCompWalker.pCompMap = pCompMap;
-		pCompWalker.WalkTo(fromNode, toNode);
+		pCompWalker.WalkTo(pLastNode, toNode);
 	}
 
 	/// <summary>
@@ -281,12 +283,17 @@ public class Employee : MonoBehaviour
 		StartCoroutine(Sit());
 	}
 
-	private IEnumerator GoHome()
+	/// <summary>
+	/// Walks back to its desk and sits; with report, a motivator whose talk is over reports there.
+	/// </summary>
+	private IEnumerator GoHome(bool report)
 	{
 		Walk("desk" + pDesk + "Up");
 		while (pStatus == "walking")
 			yield return null;
 		StartCoroutine(Sit());
+		if (report && pTask == "motivate")
+			ShowReport();
 	}
 
 	private void FaceDesk()
@@ -359,23 +366,13 @@ public class Employee : MonoBehaviour
 			yield return null;
 		// Cancelled on the way.
 		if (pTask != "motivate") {
-			StartCoroutine(GoHome());
+			StartCoroutine(GoHome(false));
 			yield break;
 		}
 		pStatus = "talking";
 		Play("talkLoop");
 		Sounds.Motivate();
 		pCompStatusBox.SetAction("motivate", pTaskVar);
-	}
-
-	private IEnumerator ReturnFromMotivate()
-	{
-		Walk("desk" + pDesk + "Up");
-		while (pStatus == "walking")
-			yield return null;
-		StartCoroutine(Sit());
-		if (pTask == "motivate")
-			ShowReport();
 	}
 
 	private void StartTask(string task, string taskVar)
@@ -389,9 +386,29 @@ public class Employee : MonoBehaviour
 		pCompStatusBox.SetAction(task, taskVar);
 	}
 
+	/// <summary>
+	/// True from the player's giving a task (research, sell, advertise, study, motivate) until its
+	/// report is given or it is cancelled.
+	/// </summary>
+	private bool HasTask()
+	{
+		return pTask == "research" || pTask == "sell" || pTask == "advertise" || pTask == "study" || pTask == "motivate";
+	}
+
+	/// <summary>
+	/// A task is under way until its report is ready.
+	/// </summary>
+	public virtual bool IsBusy()
+	{
+		return HasTask() && !pTaskComplete;
+	}
+
+	/// <summary>
+	/// Busy at its desk: a task other than motivate under way.
+	/// </summary>
 	private bool IsWorking()
 	{
-		return !pTaskComplete && (pTask == "research" || pTask == "sell" || pTask == "advertise" || pTask == "study");
+		return IsBusy() && pTask != "motivate";
 	}
 
 	/// <summary>
@@ -401,7 +418,7 @@ public class Employee : MonoBehaviour
 	{
 		if (pTask == "motivate") {
 			if (pStatus == "talking")
-				StartCoroutine(ReturnFromMotivate());
+				StartCoroutine(GoHome(true));
 			return;
 		}
 		if (!IsWorking())
@@ -500,7 +517,7 @@ public class Employee : MonoBehaviour
 	/// </summary>
 	public virtual void CancelTask()
 	{
-		if (pTask != "research" && pTask != "sell" && pTask != "advertise" && pTask != "study" && pTask != "motivate")
+		if (!HasTask())
 			return;
 		string task = pTask;
 		pCompStatusBox.CancelTask();
@@ -529,7 +546,7 @@ public class Employee : MonoBehaviour
 		// A motivator talking at the co-worker's desk goes back; one still walking turns back when
 		// it gets there.
 		else if (pStatus == "talking")
-			StartCoroutine(GoHome());
+			StartCoroutine(GoHome(false));
 	}
 
 	/// <summary>
@@ -567,35 +584,26 @@ public class Employee : MonoBehaviour
 	{
 		Array types = new Array();
 		Array rises = new Array();
-		int before = 0;
-		if (stat == "research" || stat == "all") {
-			before = pResearch;
-			pResearch = Mathf.Min(99, pResearch + amount);
-			types.Add("research");
-			rises.Add(pResearch - before);
-		}
-		if (stat == "sell" || stat == "all") {
-			before = pSell;
-			pSell = Mathf.Min(99, pSell + amount);
-			types.Add("sell");
-			rises.Add(pSell - before);
-		}
-		if (stat == "advertise" || stat == "all") {
-			before = pAdvertise;
-			pAdvertise = Mathf.Min(99, pAdvertise + amount);
-			types.Add("advertise");
-			rises.Add(pAdvertise - before);
-		}
-		if (stat == "motivate" || stat == "all") {
-			before = pMotivate;
-			pMotivate = Mathf.Min(99, pMotivate + amount);
-			types.Add("motivate");
-			rises.Add(pMotivate - before);
-		}
+		if (stat == "research" || stat == "all")
+			RaiseStat(ref pResearch, "research", amount, types, rises);
+		if (stat == "sell" || stat == "all")
+			RaiseStat(ref pSell, "sell", amount, types, rises);
+		if (stat == "advertise" || stat == "all")
+			RaiseStat(ref pAdvertise, "advertise", amount, types, rises);
+		if (stat == "motivate" || stat == "all")
+			RaiseStat(ref pMotivate, "motivate", amount, types, rises);
 		SetSalary();
 		pCompGameState.UpdateSalaries();
 		if (gameObject.activeInHierarchy && pCompStatusBox.gameObject.activeInHierarchy)
 			StartCoroutine(AnimateStats(types, rises));
+	}
+
+	private void RaiseStat(ref int value, string type, int amount, Array types, Array rises)
+	{
+		int before = value;
+		value = Mathf.Min(99, value + amount);
+		types.Add(type);
+		rises.Add(value - before);
 	}
 
 	private IEnumerator AnimateStats(Array types, Array rises)
@@ -632,7 +640,7 @@ public class Employee : MonoBehaviour
 	{
 		bool walkOut = pLeaveCounter <= 0;
 		if (walkOut)
-			pLeaveCounter = (int) (((HUD) pCompGameState.pHUD.GetComponent(typeof(HUD))).pClockTicks / 3);
+			pLeaveCounter = (int) (pCompHUD.pClockTicks / 3);
 		CancelTask();
 		// Whoever is on the way to motivate this one turns back.
 		pCompGameState.RemoveMotivate(pID);
@@ -642,17 +650,23 @@ public class Employee : MonoBehaviour
 			((EmployeeCard) pCompGameState.pEmployeeCard.GetComponent(typeof(EmployeeCard))).Close();
 		StopAllCoroutines();
 		if (walkOut)
-			StartCoroutine(LeaveOffice());
+			StartCoroutine(WalkOut(false));
 		else
 			Gone();
 	}
 
-	private IEnumerator LeaveOffice()
+	/// <summary>
+	/// Walks to the door, then is gone for a while (Gone) or for good (Finish).
+	/// </summary>
+	private IEnumerator WalkOut(bool forGood)
 	{
 		Walk("door");
 		while (pStatus == "walking")
 			yield return null;
-		Gone();
+		if (forGood)
+			Finish();
+		else
+			Gone();
 	}
 
 	private void Gone()
@@ -684,17 +698,14 @@ public class Employee : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The "...Increase" effects: adds effectVar to the stat the effect names (stat -1), or to the
-	/// stat of the given index (0 research, 1 sell, 2 advertise, 3 motivate), capped at 99, and
-	/// holds the effect for effectCounter clock ticks.
+	/// The "...Increase" effects: adds effectVar to the stat the effect names (all four for any
+	/// other), capped at 99, and holds the effect for effectCounter clock ticks. Every caller passes
+	/// stat -1, so it is not read.
 	/// </summary>
 	public virtual IEnumerator SetEffect(string effect, string effectVar, int stat, int effectCounter)
 	{
-		string[] stats = new string[] { "research", "sell", "advertise", "motivate" };
 		string statName = "all";
-		if (stat >= 0 && stat < stats.Length)
-			statName = stats[stat];
-		else if (effect == "researchIncrease")
+		if (effect == "researchIncrease")
 			statName = "research";
 		else if (effect == "sellIncrease")
 			statName = "sell";
@@ -719,11 +730,6 @@ public class Employee : MonoBehaviour
 		if (expired && GameState.pActiveEmployeeID == pID && pCompGameState.pEmployeeCard.activeSelf)
 			((EmployeeCard) pCompGameState.pEmployeeCard.GetComponent(typeof(EmployeeCard))).UpdateCard();
 		yield break;
-	}
-
-	private bool HasEffect()
-	{
-		return pEffect != "none" && pEffect != string.Empty && pEffect != null;
 	}
 
 	/// <summary>
@@ -834,15 +840,7 @@ public class Employee : MonoBehaviour
 		if (pStatus == "left")
 			Finish();
 		else
-			StartCoroutine(LeaveForGood());
-	}
-
-	private IEnumerator LeaveForGood()
-	{
-		Walk("door");
-		while (pStatus == "walking")
-			yield return null;
-		Finish();
+			StartCoroutine(WalkOut(true));
 	}
 
 	private void Finish()

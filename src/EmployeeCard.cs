@@ -58,7 +58,7 @@ public class EmployeeCard : MonoBehaviour {
 		RenlaTia.ActivateAll(gameObject);
 		SetEmployee(GameState.pActiveEmployee);
 		
-		if(IsBusy())
+		if(pCompEmployee.IsBusy())
 		{
 			ShowProgress();
 		}
@@ -134,7 +134,7 @@ public class EmployeeCard : MonoBehaviour {
 		// "#,0" writes 0 as "0", where "#,#" would leave it empty.
 		if(pLabelSalary!=null) ((UILabel) pLabelSalary.GetComponent(typeof(UILabel))).text = "$" + pCompEmployee.pSalary.ToString("#,0");
 		
-		if(pEffectIcon!=null) pEffectIcon.SetActive(pCompEmployee.pEffect != "none" && pCompEmployee.pEffect != string.Empty && pCompEmployee.pEffect != null);
+		if(pEffectIcon!=null) pEffectIcon.SetActive(pCompEmployee.pEffect != "none");
 		
 		UpdateEnergy();
 		SetTaskText();
@@ -162,14 +162,7 @@ public class EmployeeCard : MonoBehaviour {
 		if(pButtonClose!=null) pButtonClose.SetActive(false);
 		if(pButtonCancel!=null) pButtonCancel.SetActive(false);
 		
-		if(pCompEmployee!=null && IsBusy())
-		{
-			if(pProgressBar!=null)
-			{
-				pProgressBar.SetActive(true);
-				UpdateProgress(GetStatusBox().GetProgress());
-			}
-		}
+		if(pCompEmployee!=null && pCompEmployee.IsBusy()) ShowProgressBar();
 		else if(pProgressBar!=null) pProgressBar.SetActive(false);
 	}
 	
@@ -193,11 +186,7 @@ public class EmployeeCard : MonoBehaviour {
 		
 		if(pCompEmployee==null) return;
 		
-		if(pProgressBar!=null)
-		{
-			pProgressBar.SetActive(true);
-			UpdateProgress(GetStatusBox().GetProgress());
-		}
+		ShowProgressBar();
 		if(pButtonCancel!=null) pButtonCancel.SetActive(true);
 		SetTaskText();
 	}
@@ -217,7 +206,7 @@ public class EmployeeCard : MonoBehaviour {
 		UpdateEnergy();
 		
 		// a task that ended or was cancelled leaves no progress to show
-		if(pProgressBar!=null && pProgressBar.activeSelf && !IsBusy()) HideProgress();
+		if(pProgressBar!=null && pProgressBar.activeSelf && !pCompEmployee.IsBusy()) HideProgress();
 	}
 	
 	private void UpdateEnergy (){
@@ -232,7 +221,7 @@ public class EmployeeCard : MonoBehaviour {
 		
 		string shortText = "";
 		string longText = "";
-		if(IsBusy())
+		if(pCompEmployee.IsBusy())
 		{
 			shortText = RenlaTia.GetString(pCompEmployee.pTask);
 			longText = shortText;
@@ -251,6 +240,13 @@ public class EmployeeCard : MonoBehaviour {
 		if(pTaskLong!=null) ((UILabel) pTaskLong.GetComponent(typeof(UILabel))).text = longText;
 	}
 	
+	private void ShowProgressBar (){
+		
+		if(pProgressBar==null) return;
+		pProgressBar.SetActive(true);
+		UpdateProgress(GetStatusBox().GetProgress());
+	}
+	
 	private void HideProgress (){
 		
 		if(pProgressBar!=null) pProgressBar.SetActive(false);
@@ -267,13 +263,6 @@ public class EmployeeCard : MonoBehaviour {
 		if(pEmpty!=null) pEmpty.SetActive(false);
 		if(pLocked!=null) pLocked.SetActive(false);
 		HideProgress();
-	}
-	
-	// a task is under way until its report is ready
-	private bool IsBusy (){
-		
-		string task = pCompEmployee.pTask;
-		return !pCompEmployee.pTaskComplete && (task == "research" || task == "sell" || task == "advertise" || task == "study" || task == "motivate");
 	}
 	
 	private StatusBox GetStatusBox (){

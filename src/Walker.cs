@@ -20,7 +20,7 @@ public class Walker : MonoBehaviour
 	/// <summary>
 	/// Units per second along the path.
 	/// </summary>
-	public float pSpeed = 150;
+	private float pSpeed = 150;
 	/// <summary>
 	/// True from WalkTo until the arrival is sent.
 	/// </summary>
@@ -33,29 +33,32 @@ public class Walker : MonoBehaviour
 		if (map == null)
 			map = (JMap) ((GameState) GameObject.Find("GameState").GetComponent(typeof(GameState))).pOffice.GetComponent(typeof(JMap));
 
+		Hashtable from = (Hashtable) map.GetNode(fromNode);
+		Hashtable to = (Hashtable) map.GetNode(toNode);
+
 		// A new walk replaces the one under way and goes on from where the object is; otherwise
 		// the walk starts at fromNode.
 		bool underWay = pWalking;
 		Stop();
 		pWalking = true;
 		pWalkCount++;
-		if (!underWay && map.GetNode(fromNode) != null)
-			transform.position = (Vector3) ((Hashtable) map.GetNode(fromNode))["loc"];
+		if (!underWay && from != null)
+			transform.position = (Vector3) from["loc"];
 
 		// An unknown node or a destination with no route ends the walk where it is; the arrival
 		// still comes, one frame later, so callers can set their state after WalkTo returns.
 		Array path = null;
-		if (map.GetNode(fromNode) != null && map.GetNode(toNode) != null)
+		if (from != null && to != null)
 			path = map.FindPath(fromNode, toNode) as Array;
 		if (path == null || path.length == 0) {
-			if (map.GetNode(toNode) != null)
-				transform.position = (Vector3) ((Hashtable) map.GetNode(toNode))["loc"];
+			if (to != null)
+				transform.position = (Vector3) to["loc"];
 			StartCoroutine(ArriveNextFrame(pWalkCount));
 			return;
 		}
 
 		// FindPath leaves the start node out, so it is put back in front before smoothing.
-		path.Unshift(map.GetNode(fromNode));
+		path.Unshift(from);
 		Vector3[] points = map.GetSmoothPath(path, path.length);
 
 		HOTween.To(transform, pSpeed, new TweenParms()

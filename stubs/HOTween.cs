@@ -7,8 +7,8 @@ using Holoville.HOTween.Plugins;
 
 namespace Holoville.HOTween
 {
-	public enum EaseType { Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseInQuad, EaseOutQuad, EaseInOutQuad, EaseInCubic, EaseOutCubic, EaseInOutCubic }
-	public enum PathType { Linear, Curved }
+	public enum EaseType { Linear }
+	public enum PathType { Linear }
 
 	public static class TweenDelegate
 	{
@@ -40,7 +40,6 @@ namespace Holoville.HOTween
 		public float duration;
 		public float elapsed;
 		public bool isPaused;
-		public bool isComplete;
 		public bool destroyed;
 
 		private readonly TweenParms parms;
@@ -106,7 +105,6 @@ namespace Holoville.HOTween
 				else ((FieldInfo) members[i]).SetValue(target, v);
 			}
 			if (p < 1f) return false;
-			isComplete = true;
 			destroyed = true;
 			if (parms.onComplete != null) parms.onComplete();
 			return true;

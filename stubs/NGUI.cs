@@ -66,22 +66,15 @@ public class UIInput : MonoBehaviour
 	static UIInput sSelected;
 
 	public UILabel label;
-	private string mText = "";
 
 	public string text
 	{
-		get { return mText; }
-		set
-		{
-			mText = value ?? "";
-			if (label != null) label.text = mText;
-		}
+		set { if (label != null) label.text = value; }
 	}
 
 	/// <summary>Only one input is selected at a time; selecting one unselects the others.</summary>
 	public bool selected
 	{
-		get { return sSelected != null && sSelected == this; }
 		set
 		{
 			if (value) sSelected = this;
@@ -112,19 +105,11 @@ public class UICheckbox : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-	private bool mEnabled = true;
-
 	/// <summary>Drives the object's collider, so a disabled button gets no clicks.</summary>
 	public bool isEnabled
 	{
-		get
-		{
-			Collider c = GetComponent<Collider>();
-			return c != null ? c.enabled : mEnabled;
-		}
 		set
 		{
-			mEnabled = value;
 			Collider c = GetComponent<Collider>();
 			if (c != null) c.enabled = value;
 		}

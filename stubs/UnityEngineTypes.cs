@@ -19,13 +19,7 @@ namespace UnityEngine
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return a * d; }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
-		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override bool Equals(object o) { return o is Vector2 v && x == v.x && y == v.y; }
 		public override int GetHashCode() { return HashCode.Combine(x, y); }
@@ -36,24 +30,16 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
-		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
@@ -95,7 +81,6 @@ namespace UnityEngine
 			}
 		}
 		static float Wrap(double a) { a %= 360; return (float)(a < 0 ? a + 360 : a); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
 	public struct Color
@@ -104,24 +89,11 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white { get { return new Color(1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0); } }
-		public static Color red { get { return new Color(1, 0, 0); } }
-		public static Color green { get { return new Color(0, 1, 0); } }
-		public static Color blue { get { return new Color(0, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp(Color x, Color y, float t)
 		{
 			t = Mathf.Clamp01(t);
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 		}
-		public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
-		public static Color operator -(Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
-		public static Color operator *(Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
-		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
-		public static bool operator !=(Color x, Color y) { return !(x == y); }
-		public override bool Equals(object o) { return o is Color c && this == c; }
-		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	public static class Mathf
@@ -131,13 +103,11 @@ namespace UnityEngine
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
 	}
 
 	public static class Random
@@ -168,8 +138,6 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get { return 1024; } }
-		public static int height { get { return 768; } }
 		public static bool fullScreen { get; set; }
 	}
 
@@ -228,7 +196,6 @@ namespace UnityEngine
 			{ 9, "Window 1" }, { 10, "Window 2" }, { 11, "Window 3" }, { 12, "Window 4" }, { 13, "Window 5" },
 		};
 		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		public static int NameToLayer(string layerName)
 		{
@@ -250,7 +217,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>(), sHeld = new HashSet<KeyCode>();
-		static readonly bool[] sMouseUp = new bool[3], sMouseDown = new bool[3], sMouseHeld = new bool[3];
+		static readonly bool[] sMouseUp = new bool[3];
 
 		public static Vector3 mousePosition { get; set; }
 
@@ -261,11 +228,8 @@ namespace UnityEngine
 		public static void ClickMouse() { sMouseUp[0] = true; }
 
 		public static bool GetKey(KeyCode key) { return sHeld.Contains(key) || sDown.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(Key(name)); }
 		public static bool GetKeyDown(KeyCode key) { return sDown.Contains(key); }
 		public static bool GetKeyDown(string name) { return sDown.Contains(Key(name)); }
-		public static bool GetMouseButton(int button) { return sMouseHeld[button] || sMouseDown[button]; }
-		public static bool GetMouseButtonDown(int button) { return sMouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return sMouseUp[button]; }
 
 		static KeyCode Key(string name)
@@ -292,23 +256,17 @@ namespace UnityEngine
 		{
 			sDown.Clear();
 			Array.Clear(sMouseUp);
-			Array.Clear(sMouseDown);
 		}
 
 		internal static void ResetAll()
 		{
 			EndFrame();
 			sHeld.Clear();
-			Array.Clear(sMouseHeld);
 			mousePosition = Vector3.zero;
 		}
 	}
 
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-	}
+	public struct Ray { }
 
 	public struct RaycastHit
 	{
@@ -329,7 +287,6 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 		public Vector3 extents { get { return size * 0.5f; } set { size = value * 2; } }
 	}
@@ -356,9 +313,8 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material mMaterial;
-		public Material material { get { return mMaterial ??= new Material(); } set { mMaterial = value; } }
+		public Material material { get { return mMaterial ??= new Material(); } }
 	}
 
 	public class Camera : Behaviour
@@ -378,14 +334,13 @@ namespace UnityEngine
 				return first;
 			}
 		}
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray(new Vector3(position.x, position.y, -1000), Vector3.forward); }
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(); }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void Clear() { }
 	}
 
@@ -398,6 +353,5 @@ namespace UnityEngine
 		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 }

@@ -70,11 +70,8 @@ namespace UnityScript.Lang
 			return (int)double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
 		}
 		public static int parseInt(float value) { return (int)value; }
-		public static int parseInt(double value) { return (int)value; }
-		public static int parseInt(int value) { return value; }
 		public static float parseFloat(string value) { return float.Parse((value ?? "").Trim(), NumberStyles.Float, CultureInfo.InvariantCulture); }
 		public static float parseFloat(float value) { return value; }
-		public static float parseFloat(double value) { return (float)value; }
 		public static float parseFloat(int value) { return value; }
 	}
 
@@ -182,8 +179,6 @@ namespace Boo.Lang.Runtime
 		public static float UnboxSingle(object value) { return Convert.ToSingle(value, CultureInfo.InvariantCulture); }
 
 		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-		public static string op_Addition(object lhs, string rhs) { return lhs + rhs; }
 
 		public static object Coerce(object value, Type toType)
 		{

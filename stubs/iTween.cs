@@ -12,9 +12,6 @@ public class iTween : MonoBehaviour
 {
 	public string type;
 	public string method;
-	public string _name;
-	public bool isRunning;
-	public bool isPaused;
 	public float time = 1f;
 	public float delay;
 
@@ -47,12 +44,12 @@ public class iTween : MonoBehaviour
 
 	public static void Pause(GameObject target)
 	{
-		foreach (iTween t in target.GetComponents<iTween>()) { t.isPaused = true; t.enabled = false; }
+		foreach (iTween t in target.GetComponents<iTween>()) t.enabled = false;
 	}
 
 	public static void Resume(GameObject target)
 	{
-		foreach (iTween t in target.GetComponents<iTween>()) { t.isPaused = false; t.enabled = true; }
+		foreach (iTween t in target.GetComponents<iTween>()) t.enabled = true;
 	}
 
 	public static Hashtable Hash(params object[] args)
@@ -88,7 +85,6 @@ public class iTween : MonoBehaviour
 		t.type = type;
 		t.method = method;
 		t.args = a;
-		t._name = a["name"] as string;
 		t.local = a.Contains("islocal") && Convert.ToBoolean(a["islocal"]);
 		if (a.Contains("time")) t.time = F(a["time"]);
 		t.delay = a.Contains("delay") ? F(a["delay"]) : 0f;
@@ -116,7 +112,6 @@ public class iTween : MonoBehaviour
 	void Begin()
 	{
 		started = true;
-		isRunning = true;
 		// A newer tween of the same kind replaces one already running on the object.
 		if (type != "value")
 			foreach (iTween other in GetComponents<iTween>())
@@ -218,7 +213,6 @@ public class iTween : MonoBehaviour
 		Apply(p);
 		if (p < 1f) return;
 		done = true;
-		isRunning = false;
 		if (args.Contains("oncomplete")) Send("oncomplete", args["oncompleteparams"]);
 		Dispose();
 	}
@@ -228,7 +222,6 @@ public class iTween : MonoBehaviour
 		if (disposed) return;
 		disposed = true;
 		done = true;
-		isRunning = false;
 		Destroy(this);
 	}
 }
