@@ -13,8 +13,7 @@ public static partial class GameStateScene
 	static void BuildEmployees()
 	{
 		// The employee table, as GameState.Start loads it, for the types' starting values.
-		try { RenlaTia.XMLToData("employees", "employees"); }
-		catch (Exception ex) { Debug.Log("employee table not loaded at build: " + ex.Message); }
+		RenlaTia.XMLToData("employees", "employees");
 		GameObject staff = Make("Employees", null, W1);
 		GameObject boxes = Make("Status Boxes", null, W1);
 		for (int type = 0; type < sGame.pEmployeeTypes.Length; type++)
@@ -50,15 +49,12 @@ public static partial class GameStateScene
 		// The values the editor held for this type: its table row (the player boss keeps them;
 		// a hire gets them again from GameState.HireEmployee).
 		string id = type.ToString();
-		if (JVars.pData["employees"] != null && RenlaTia.GetData("employees", id, "research") != null)
-		{
-			compEmployee.pGender = RenlaTia.GetData("employees", id, "gender");
-			compEmployee.pResearch = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "research"));
-			compEmployee.pSell = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "sell"));
-			compEmployee.pAdvertise = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "advertise"));
-			compEmployee.pMotivate = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "motivate"));
-			compEmployee.SetSalary();
-		}
+		compEmployee.pGender = RenlaTia.GetData("employees", id, "gender");
+		compEmployee.pResearch = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "research"));
+		compEmployee.pSell = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "sell"));
+		compEmployee.pAdvertise = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "advertise"));
+		compEmployee.pMotivate = UnityBuiltins.parseInt(RenlaTia.GetData("employees", id, "motivate"));
+		compEmployee.SetSalary();
 		// A click on the employee reaches Employee.JOnClick through its JMouse.
 		JMouse mouse = employee.AddComponent<JMouse>();
 		mouse.pCallbackObject = employee;
