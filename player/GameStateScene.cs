@@ -15,7 +15,7 @@ using static SceneKit;
 /// What a player clicks (paths as typed after "click"; a path may be shortened to its end):
 ///   HUD:            Main HUD Panel/Opportunities Button, Products Button, Employees Button, Options Button
 ///                   (Revenue Meter/Value and Clock/Value read out the promotion meter and the month's clock)
-///   Office:         Employees/Employee N (N = the employee type 0-18; its Name Tag shows the name)
+///   Office:         Employees/Employee N (N = the employee type 0-18; its Sprite/Name Tag shows the name)
 ///   Employee card:  Employee Card/Close Button, Employee Card/Cancel Button (a busy employee)
 ///   Task tabs:      Tab Menu/Research Tab|Sell Tab|Advertise Tab|Study Tab|Motivate Tab|Close Button,
 ///                   Research Options/Research Products|Research Employees|Research Misc,

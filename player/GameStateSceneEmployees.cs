@@ -62,8 +62,8 @@ public static partial class GameStateScene
 		GameObject sprite = Make("Sprite", employee);
 		sprite.AddComponent<tk2dAnimatedSprite>();
 		compEmployee.pEmployee = sprite;
-		// A name tag over the head, so a player sees whose body this is.
-		At(Label(employee, "Name Tag", ""), 0, 100, -1).AddComponent<NameTag>();
+		// A name tag over the head, so a player sees whose body this is; it leaves with the body.
+		At(Label(sprite, "Name Tag", ""), 0, 100, -1).AddComponent<NameTag>();
 		GameObject marker = At(Make("Exclamation", employee), 0, 80, -1);
 		marker.AddComponent<UISprite>().spriteName = "Exclamation";
 		marker.AddComponent<Exclamation>();
@@ -73,14 +73,15 @@ public static partial class GameStateScene
 }
 
 /// <summary>
-/// The label over an employee's head: shows the name of the Employee on its parent (scene
+/// The label over an employee's head: shows the name of the Employee above its body (scene
 /// furniture for the text screen, where there is no art to tell people apart).
 /// </summary>
 public class NameTag : MonoBehaviour
 {
 	public virtual void Update()
 	{
-		Employee employee = transform.parent != null ? transform.parent.GetComponent<Employee>() : null;
+		Transform body = transform.parent;
+		Employee employee = body != null && body.parent != null ? body.parent.GetComponent<Employee>() : null;
 		UILabel label = GetComponent<UILabel>();
 		if (employee != null && label != null && label.text != (employee.pName ?? ""))
 			label.text = employee.pName ?? "";

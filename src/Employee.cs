@@ -496,8 +496,9 @@ public class Employee : MonoBehaviour
 		case "motivate":
 			if (pMotivateTarget != null) {
 				Employee target = (Employee) pMotivateTarget.GetComponent(typeof(Employee));
-				int energy = 10 + pMotivate;
-				target.AdjustEnergy(energy);
+				float before = target.pEnergy;
+				target.AdjustEnergy(10 + pMotivate);
+				int energy = (int) (target.pEnergy - before);
 				Sounds.MoraleBoost();
 				StatusBox targetBox = (StatusBox) target.pStatusBox.GetComponent(typeof(StatusBox));
 				if (targetBox.gameObject.activeInHierarchy)
@@ -775,6 +776,8 @@ public class Employee : MonoBehaviour
 	{
 		pTask = "bossFired";
 		pIsClickable = false;
+		// The clip played for the news holds: a delayed Idle from Sit must not replace it.
+		StopAllCoroutines();
 		StartCoroutine(BossVisit(true));
 	}
 

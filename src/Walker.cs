@@ -45,8 +45,9 @@ public class Walker : MonoBehaviour
 		if (!underWay && from != null)
 			transform.position = (Vector3) from["loc"];
 
-		// An unknown node or a destination with no route ends the walk where it is; the arrival
-		// still comes, one frame later, so callers can set their state after WalkTo returns.
+		// An unknown node or a destination with no route puts the object at the destination when
+		// that node exists, else leaves it where it is; the arrival still comes, one frame later,
+		// so callers can set their state after WalkTo returns.
 		Array path = null;
 		if (from != null && to != null)
 			path = map.FindPath(fromNode, toNode) as Array;

@@ -228,10 +228,8 @@ public class EmployeeTaskTests
 		Play.AfterTutorial1();
 		GameState game = Game;
 		Employee bob = Staff(1), carl = Staff(9);
-		// The debug key takes 5 energy a press from the active employee: Carl 90 -> 60.
-		Play.Do("click Employees/Employee 9", "key -", "key -", "key -", "key -", "key -", "key -", "click Employee Card/Close Button");
 		Play.Do("click Employees/Employee 1", "click Tab Menu/Motivate Tab");
-		Assert.Equal("60", Play.Text("Motivate Options/Motivate Card 1/Info/Energy"));
+		Assert.Equal("90", Play.Text("Motivate Options/Motivate Card 1/Info/Energy"));
 		Play.Do("click Motivate Options/Motivate Card 1", "wait 1");
 		Assert.Equal("walking", bob.pStatus);
 		Assert.Equal(new object[] { 1 }, game.pMotivatedEmployees.Cast<object>());
@@ -246,11 +244,11 @@ public class EmployeeTaskTests
 		Play.Do("wait 30");
 		Assert.True(Play.Shown("Employees/Employee 1/Exclamation"));
 		Assert.Equal("desk0", bob.pCurrentNode);
-		Assert.Equal(60, carl.pEnergy);
+		Assert.Equal(90, carl.pEnergy);
 		Play.Do("click Employees/Employee 1");
-		// 10 + Bob's motivate 15.
-		Assert.Equal(85, carl.pEnergy);
-		Assert.Equal("+25 energy", Play.Text("Status Boxes/Status Box 9/Label"));
+		// 10 + Bob's motivate 15, capped at 100: the report shows the rise Carl got.
+		Assert.Equal(100, carl.pEnergy);
+		Assert.Equal("+10 energy", Play.Text("Status Boxes/Status Box 9/Label"));
 		Assert.Equal(0, game.pMotivatedEmployees.length);
 		Assert.False(carl.pMotivateFreeze);
 		Assert.Empty(Engine.Errors);
@@ -326,7 +324,7 @@ public class EmployeeTaskTests
 		Assert.Equal(1, Staff(9).pDesk);
 		int[] desks = game.pEmployees.Cast<GameObject>().Select(e => e.GetComponent<Employee>().pDesk).ToArray();
 		Assert.Equal(desks.Length, desks.Distinct().Count());
-		Assert.Equal("Ben", Play.Text("Employees/Employee 4/Name Tag"));
+		Assert.Equal("Ben", Play.Text("Employees/Employee 4/Sprite/Name Tag"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -357,6 +355,7 @@ public class EmployeeTaskTests
 		Assert.Equal("walking", carl.pStatus);
 		Play.Do("wait 10");
 		Assert.False(Play.Shown("Employees/Employee 9/Sprite"));
+		Assert.DoesNotContain("Employee 9/", Commands.Show());
 		Assert.Equal("left", carl.pStatus);
 		Play.Do("click Employees/Employee 9");
 		Assert.False(Play.Shown("Employee Card"));

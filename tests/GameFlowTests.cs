@@ -59,7 +59,7 @@ public class GameFlowTests
 		Assert.False(Play.Shown("Select Boss"));
 		Assert.Equal(RenlaTia.GetData("employees", "1", "name"), Play.Text("Enter Character Name/Name Input/Label"));
 		Play.Do("type Bob", "click Enter Character Name/Done Button", "wait 6");
-		Assert.Equal("Bob", Play.Text("Employees/Employee 1/Name Tag"));
+		Assert.Equal("Bob", Play.Text("Employees/Employee 1/Sprite/Name Tag"));
 		Assert.Equal(Line("officeIntro0-0"), Play.Text("Dialogue Box/Text"));
 		// The player's own face is no longer offered for hire.
 		Assert.False(((IList)Game.pOpportunitiesLeft).Contains("employees1"));
@@ -73,7 +73,7 @@ public class GameFlowTests
 
 		Next(2);
 		Play.Do("wait 5");
-		Assert.Equal(RenlaTia.GetData("employees", "14", "name"), Play.Text("Employees/Employee 14/Name Tag"));
+		Assert.Equal(RenlaTia.GetData("employees", "14", "name"), Play.Text("Employees/Employee 14/Sprite/Name Tag"));
 		Play.Do("wait 30");
 		Assert.Equal(RenlaTia.GetString("wantedName0"), Play.Text("Wanted Poster/Label Name"));
 		Assert.Equal(Goal("20,000"), Play.Text("Wanted Poster/Label Goal"));
@@ -232,13 +232,13 @@ public class GameFlowTests
 		Assert.True(ES2.Load<bool>("profile0?tag=newLevel"));
 		Assert.True(Play.Shown("Office 1/Background"));
 		Assert.Equal("$65,000", Play.Text("Main HUD Panel/Label Cash"));
-		Assert.Equal("Carl", Play.Text("Employees/Employee 9/Name Tag"));
+		Assert.Equal("Carl", Play.Text("Employees/Employee 9/Sprite/Name Tag"));
 		Play.Do("wait 3");
 		Assert.Equal(Line("officeIntro1-0"), Play.Text("Dialogue Box/Text"));
 
 		Next(3);
 		Play.Do("wait 5");
-		Assert.Equal(RenlaTia.GetData("employees", "10", "name"), Play.Text("Employees/Employee 10/Name Tag"));
+		Assert.Equal(RenlaTia.GetData("employees", "10", "name"), Play.Text("Employees/Employee 10/Sprite/Name Tag"));
 		Play.Do("wait 20");
 		Assert.Equal(RenlaTia.GetString("wantedName1"), Play.Text("Wanted Poster/Label Name"));
 		Assert.Equal(Goal("300,000"), Play.Text("Wanted Poster/Label Goal"));
@@ -280,8 +280,9 @@ public class GameFlowTests
 		Play.Do("key 4", "wait 2");
 		Assert.Equal(RenlaTia.GetString("newspaper5"), Play.Text("Newspaper/Sub Header"));
 		Play.Do("click Newspaper/Close Button", "wait 2");
-		// A copy of the player takes the news, then vanishes in a poof.
-		Assert.Equal("Bob", Play.Text("Employee 1(Clone)/Name Tag"));
+		// A copy of the player takes the news, holding its "fired" clip, then vanishes in a poof.
+		Assert.Equal("Bob", Play.Text("Employee 1(Clone)/Sprite/Name Tag"));
+		Assert.Contains("Employee 1(Clone)/Sprite (fired)", Commands.Show());
 		Play.Do("wait 3");
 		Assert.False(Play.Shown("Employee 1(Clone)"));
 		Assert.Contains("Poof (poof)", Commands.Show());
@@ -383,10 +384,10 @@ public class GameFlowTests
 		Play.Restart();
 		Play.Do("click Splash", "click Main Panel/Button Play", "wait 1");
 		Assert.Equal(before, System.Array.ConvertAll(hud, Play.Text));
-		Assert.Equal("Dana", Play.Text("Employees/Employee 0/Name Tag"));
 		Assert.False(Play.Shown("Employees/Employee 0/Sprite"));
 		carl = Type(9);
 		dana = Type(0);
+		Assert.Equal("Dana", dana.pName);
 		Assert.Equal(("sellBoost", "1.5"), (carl.pEffect, carl.pEffectVar));
 		Assert.Equal(effect, (carl.pEffect, carl.pEffectVar, carl.pEffectCounter));
 		Assert.Equal("left", dana.pStatus);

@@ -97,7 +97,7 @@ public class OpportunityTests
 		Play.Do("click Opportunity/Purchase Button", "wait 3");
 		Assert.True(Play.Shown("Enter Name/Done Button"));
 		Play.Do("type Dana", "click Enter Name/Done Button", "wait 7");
-		Assert.Equal("Dana", Play.Text("Employees/Employee 0/Name Tag"));
+		Assert.Equal("Dana", Play.Text("Employees/Employee 0/Sprite/Name Tag"));
 		Assert.Equal("$37,000", Play.Text("Main HUD Panel/Label Cash"));
 		Assert.Equal("$" + (1375 + Game.pEmployeeTypes[0].GetComponent<Employee>().pSalary).ToString("#,#"), Play.Text("Main HUD Panel/Label Salaries"));
 		Assert.Equal(3, Game.pEmployees.length);
