@@ -62,8 +62,7 @@ public class DialogueBox : UnityEngine.MonoBehaviour
 		this.SetDialogue();
 		// Slides in from 100 units above the current local position over 0.7 seconds.
 		iTween.MoveFrom(this.gameObject, new Boo.Lang.Hash { { "y", this.gameObject.transform.localPosition.y + 100 }, { "time", 0.7F }, { "isLocal", true } });
-		// Saved before switching to window 2, although Close restores window 1 rather than this
-		// value.
+		// Saved before switching to window 2, so Close can restore it.
 		this.pPreviousWindow = JVars.pActiveWindow;
 		RenlaTia.ChangeActiveWindow(2, "Main GUI Camera");
 		YTBVars.pTutorial.Click("dialogue");
@@ -86,7 +85,7 @@ public class DialogueBox : UnityEngine.MonoBehaviour
 		}
 		Sounds.Close();
 		this.gameObject.SetActive(false);
-		RenlaTia.ChangeActiveWindow(1, "Main GUI Camera");
+		RenlaTia.ChangeActiveWindow(this.pPreviousWindow, "Main GUI Camera");
 		// The callback comes from the last line shown; pCurrentDialogue is null if no line was
 		// ever shown, so this would fail then.
 		if (this.pCurrentDialogue.Contains("targetFunction"))

@@ -104,16 +104,19 @@ public class JMouse : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Turns the hit UV into texel coordinates. For example, u=0.5 on a 256-wide texture gives
-	/// x=128. It then tests that pixel's alpha.
+	/// Turns the hit point into a UV across the box collider, then into texel coordinates. For
+	/// example, u=0.5 on a 256-wide texture gives x=128. It then tests that pixel's alpha.
 	/// </summary>
 	private bool MatteMouseover()
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
     	RaycastHit hit;
     	(this.collider as Collider).Raycast(ray, out hit, Mathf.Infinity);
-    	float portion = hit.textureCoord.x * this.renderer.material.mainTexture.width;
-    	Vector2 point = new Vector2(portion, hit.textureCoord.y * this.renderer.material.mainTexture.height);
+    	// A box collider gives no texture coordinate, so the UV is where the hit lies on the box.
+    	BoxCollider box = gameObject.GetComponent<BoxCollider>();
+    	Vector3 uv = transform.InverseTransformPoint(hit.point) - box.center;
+    	float portion = (uv.x / box.size.x + 0.5f) * this.renderer.material.mainTexture.width;
+    	Vector2 point = new Vector2(portion, (uv.y / box.size.y + 0.5f) * this.renderer.material.mainTexture.height);
 		Color pixelColor = (this.renderer.material.mainTexture as Texture2D).GetPixel((int)point.x, (int)point.y);
 		if (pixelColor.a > 0) return true;
 		else return false;

@@ -32,7 +32,7 @@ public class JObject : MonoBehaviour {
 	
 	public void Awake()
 	{
-		if (pWindow == JVars.pActiveWindow)
+		if (pWindow != JVars.pActiveWindow && pWindow != 0)
 			Pause();
 			else pPaused = false;
 	}

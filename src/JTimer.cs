@@ -107,7 +107,7 @@ public class JTimer : MonoBehaviour {
 		}
 		// A window of 0 never auto-pauses.
 		if (JVars.pActiveWindow != pActiveWindow && pActiveWindow != 0 && !pPaused) AutoPause();
-		if (JVars.pActiveWindow == pActiveWindow && pPaused) AutoResume();
+		if ((JVars.pActiveWindow == pActiveWindow || pActiveWindow == 0) && pPaused) AutoResume();
 		
 		// Example: started at 10, paused for 3, now 20, which gives 7 elapsed.
 		pTimePassed = Time.time - pTimePaused - pTimerStart;

@@ -83,7 +83,7 @@ public class JTween : MonoBehaviour
 		GameObject theSprite = (GameObject) nextTween["theSprite"];
 		// The start point is taken when the tween starts, not when it is queued, so a chained move
 		// begins where the previous one ended.
-		nextTween["p1"] = theSprite.transform.localPosition;
+		nextTween["p1"] = theSprite.transform.position;
 		System.Collections.Hashtable lHash2 = null;
 		Hash lHash3 = new Hash();
 		lHash3.Add("theSprite", nextTween["theSprite"]);
@@ -249,10 +249,10 @@ public class JTween : MonoBehaviour
 	private float GetPercent()
 	{
 		float percent;
-		// Avoids dividing by zero.
+		// Avoids dividing by zero: a tween of no length is done at once.
 		if ((float) pCurrentTween["totalTime"] == 0)
 		{
-			percent = 0.001f;
+			percent = 1;
 		}
 		else
 		{

@@ -23,8 +23,8 @@ public class NameButton : MonoBehaviour
         }
         else
         {
-            var name = ES2.Load< string > ("profile" + pProfileID + "?tag=name");
-            ((UILabel)pLabel.GetComponent(typeof(UILabel))).text = name;
+            pProfileName = ES2.Load< string > ("profile" + pProfileID + "?tag=name");
+            ((UILabel)pLabel.GetComponent(typeof(UILabel))).text = pProfileName;
             pDeleteButton.SetActive(true);
         }
     }
@@ -42,7 +42,6 @@ public class NameButton : MonoBehaviour
     public virtual void Delete()
     {
         var state = (MainMenuState)pMainMenuState.GetComponent(typeof(MainMenuState));
-        // pProfileName is never set in this class.
         state.ShowDeleteDialogue(pProfileID, pProfileName);
     }
 

@@ -90,6 +90,8 @@ public class ProductCard : MonoBehaviour {
 		else{
 			((UILabel) pLabelName.GetComponent(typeof(UILabel))).text = RenlaTia.GetData("products", productID, "name");
 			((UISprite) pIcon.GetComponent(typeof(UISprite))).spriteName = "Product " + RenlaTia.GetData("products", productID, "image");
+			pIcon.SetActive(true);
+			pMeterPanel.SetActive(true);
 			pLock.SetActive(false);
 			pGrey.SetActive(false);
 			pLabelProfitTitle.SetActive(true);
@@ -112,6 +114,7 @@ public class ProductCard : MonoBehaviour {
 			if(pShowRange){
 					// change the title to say the range title instead of the profit title
 					pStars.SetActive(false);
+					pLabelProfit.SetActive(true);
 					pLabelProfitTitle.GetComponent<UILabel>().text = RenlaTia.GetString("saleRange");
 					// The "#,#" format gives 12,500 for 12500 but an empty string for 0, leaving
 					// just "$". The square-bracket tags are NGUI colour codes.

@@ -48,7 +48,7 @@ public class ProductInfo : MonoBehaviour {
 		if(pName!=null) ((UILabel) pName.GetComponent(typeof(UILabel))).text = RenlaTia.GetData("products", productID, "name");
 			
 		// update the meter
-		if(pMeter!=null) ((ProductMeter) pMeter.GetComponent(typeof(ProductMeter))).SetMeter( Convert.ToSingle((pCompGameState.pProducts[productID] as Hashtable)["popularity"]));
+		if(pMeter!=null && pCompGameState.pProducts.Contains(productID)) ((ProductMeter) pMeter.GetComponent(typeof(ProductMeter))).SetMeter( Convert.ToSingle((pCompGameState.pProducts[productID] as Hashtable)["popularity"]));
 			
 		// update the image
 		((UISprite) pProduct.GetComponent(typeof(UISprite))).spriteName = "Product " + RenlaTia.GetData("products", productID, "image");

@@ -150,14 +150,14 @@ public class ProgressScreen : MonoBehaviour
     public virtual void UpdateTotal(float updateVal)
     {
         int intVal= UnityBuiltins.parseInt(updateVal);
-        if (updateVal == 0) ((UILabel)pLabelTotal.GetComponent(typeof(UILabel))).text = "$0";
+        if (intVal == 0) ((UILabel)pLabelTotal.GetComponent(typeof(UILabel))).text = "$0";
         else ((UILabel)pLabelTotal.GetComponent(typeof(UILabel))).text = "$" + intVal.ToString("#,#");
     }
 
     public virtual void UpdateMonthly(float updateVal)
     {
         int intVal = UnityBuiltins.parseInt(updateVal);
-        if (updateVal == 0) ((UILabel)pLabelRevenue.GetComponent(typeof(UILabel))).text = "$0";
+        if (intVal == 0) ((UILabel)pLabelRevenue.GetComponent(typeof(UILabel))).text = "$0";
         else ((UILabel)pLabelRevenue.GetComponent(typeof(UILabel))).text = "$" + intVal.ToString("#,#");
     }
 
@@ -278,7 +278,7 @@ public class ProgressScreen : MonoBehaviour
 
         if (pLabelRevenue != null)
         {
-            if (pCompGameState.pRevenue == 0) ((UILabel)pLabelRevenue.GetComponent(typeof(UILabel))).text= "$0";
+            if (YTBVars.pMonthlyRevenue == 0) ((UILabel)pLabelRevenue.GetComponent(typeof(UILabel))).text= "$0";
             else ((UILabel)pLabelRevenue.GetComponent(typeof(UILabel))).text= "$" + YTBVars.pMonthlyRevenue.ToString("#,#");
 
             // Adds this month's sales back in so the month-end count-down can subtract them on
@@ -408,9 +408,8 @@ public class ProgressScreen : MonoBehaviour
 
         int counter = 0;
 
-        // The loop also runs when the start equals the end, so the label always goes one step past
-        // its starting value.
-        while (currentNumber <= endNumber)
+        // The loop stops once the label shows the end value.
+        while (currentNumber < endNumber)
         {
             // Animation updates
             counter++;
@@ -429,7 +428,7 @@ public class ProgressScreen : MonoBehaviour
 
             timeToWait = timeTotal  - realTimeTotal ;
             // Spreads the time that is left over the units that are left, so the count aims to
-            // finish near timeTotal. When the two numbers meet, the divisor is zero.
+            // finish near timeTotal. When the two numbers meet, the loop ends before this wait is used.
             speedMod = ((timeToWait  / (endNumber - currentNumber)));
             // (timeTotal - realTimeTotal) / (endNumber - currentNumber)
             //      = average time per digit left

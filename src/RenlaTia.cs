@@ -229,7 +229,7 @@ public class RenlaTia : MonoBehaviour
 			object theVal = i.Value;
 			object theKey = i.Key;
 			// Dispatch is by full type name, so only the exact listed types are recognised.
-			string valType = theVal.GetType().ToString();
+			string valType = theVal == null ? "Null" : theVal.GetType().ToString();
 			// Array types end in "[]" and are not printed.
 			if(valType.Substring(valType.Length-2,2) == "[]")
 			{
@@ -263,13 +263,13 @@ public class RenlaTia : MonoBehaviour
 		{
 			object theVal = i.Value;
 			object theKey = i.Key;
-			string valType = theVal.GetType().ToString();
+			string valType = theVal == null ? "Null" : theVal.GetType().ToString();
 			// Hashtables and arrays are copied recursively; other reference types are copied by
 			// reference.
 			if(valType == "UnityScript.Lang.Array") returnHash[theKey] = DeepCopyUnityArr(theVal);
 			else if(valType.Substring(valType.Length-2,2) == "[]")
 			{
-				returnHash[theKey] = DeepCopyUnityArr(new Array(theVal));
+				returnHash[theKey] = DeepCopyUnityArr(theVal);
 			}
 			else if(valType == "System.Collections.Hashtable" || valType == "Boo.Lang.Hash")
 			{
@@ -294,11 +294,11 @@ public class RenlaTia : MonoBehaviour
 		UnityScript.Lang.Array returnArr = new UnityScript.Lang.Array();
 		for(int i = 0; i < source.Count; i++)
 		{
-			string valType = source[i].GetType().ToString();
+			string valType = source[i] == null ? "Null" : source[i].GetType().ToString();
 			if(valType == "UnityScript.Lang.Array") returnArr.push(DeepCopyUnityArr(source[i]));
-			if(valType.Substring(valType.Length-2,2) == "[]")
+			else if(valType.Substring(valType.Length-2,2) == "[]")
 			{
-				returnArr.push(DeepCopyUnityArr(new Array(source[i])));
+				returnArr.push(DeepCopyUnityArr(source[i]));
 			}
 			else if(valType == "System.Collections.Hashtable" || valType == "Boo.Lang.Hash")
 			{
@@ -312,6 +312,7 @@ public class RenlaTia : MonoBehaviour
 			{
 				returnArr.push(null);
 			}
+			else returnArr.push(source[i]);
 		}
 		return returnArr;
 	}

@@ -74,9 +74,9 @@ public class SelectEmployeeMenu : MonoBehaviour
             ((JMessageOnClick)pEmployeeCards[i - 1].GetComponent(typeof(JMessageOnClick))).functionName = "ReturnValue";
             ((JMessageOnClick)pEmployeeCards[i - 1].GetComponent(typeof(JMessageOnClick))).param = i;
             // Card i shows employee i, so index 0 of the array is never shown and the last card
-            // used is length-1. The clickable check reads the same index from GameState's list.
+            // used is length-1. The clickable check reads the same employee.
             if (i < pEmployees.length) {
-                tempEmployee = (Employee)((GameObject)pCompGameState.pEmployees[i]).GetComponent(typeof(Employee));
+                tempEmployee = (Employee)((GameObject)pEmployees[i]).GetComponent(typeof(Employee));
                 
                 ((EmployeeCard)pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard))).SetEmployee((GameObject) pEmployees[i]);
 

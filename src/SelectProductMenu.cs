@@ -48,10 +48,11 @@ public class SelectProductMenu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The type argument is ignored; card data still follows the pType field.
+	/// The type argument is stored in pType, which decides the list the cards are marked against.
 	/// </summary>
 	public virtual void Open(string type, string stringVar, GameObject targetObject, string targetFunction)
 	{
+		pType = type;
 		pStringVar = stringVar;
 		pTargetObject = targetObject;
 		pTargetFunction = targetFunction;

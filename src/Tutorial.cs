@@ -125,14 +125,14 @@ public class Tutorial : MonoBehaviour {
 			pArrow.transform.localPosition = new Vector3 (pCurrentItem.pArrowX, pCurrentItem.pArrowY, -5);
 			if (pCurrentItem.pArrowDir == "down")
 			{
-				Quaternion rotation = pArrow.transform.rotation;
+				Vector3 rotation = pArrow.transform.eulerAngles;
 				rotation.x = 0;
-				pArrow.transform.rotation = rotation;
+				pArrow.transform.eulerAngles = rotation;
 				print("down");
 			} else {
-				Quaternion rotation = pArrow.transform.rotation;
+				Vector3 rotation = pArrow.transform.eulerAngles;
 				rotation.x = 180;
-				pArrow.transform.rotation = rotation;
+				pArrow.transform.eulerAngles = rotation;
 				print("up");
 			}
 			((BounceBehaviour)pArrow.GetComponent (typeof(BounceBehaviour))).pBounceDirection = pCurrentItem.pArrowDir;

@@ -297,8 +297,8 @@ public class WantedPoster : MonoBehaviour
 		AudioController.StopAll(0.5f);
 		pCompGameState.PlayOfficeMusic();
 		Sounds.Close();
-		// Hand input back to window 1, the same camera that Open switched to window 3.
-		RenlaTia.ChangeActiveWindow(1, "Main GUI Camera");
+		// Hand input back to the window that was active before Open switched to window 3.
+		RenlaTia.ChangeActiveWindow(pPreviousWindow, "Main GUI Camera");
 		pGreyPanel.SetActive(false);
 		pCompGameState.EndCutscene();
 		RenlaTia.DeactivateAll(this.gameObject);

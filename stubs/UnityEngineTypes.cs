@@ -270,17 +270,17 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector2 textureCoord;
+		public Vector3 point;
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		// No geometry: a ray is taken to hit the middle of the collider.
+		// No geometry: a ray is taken to hit the object's own position.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
-			hitInfo = new RaycastHit { textureCoord = new Vector2(0.5f, 0.5f) };
+			hitInfo = new RaycastHit { point = transform.position };
 			return enabled;
 		}
 	}
@@ -288,6 +288,7 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
+		public Vector3 center;
 		public Vector3 extents { get { return size * 0.5f; } set { size = value * 2; } }
 	}
 

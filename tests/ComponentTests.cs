@@ -147,7 +147,7 @@ public class ComponentTests
 		GameObject looper = new GameObject("Looper");
 		List<string> loops = ProbeOn(looper);
 		JTimer t = SceneTimer(target, 1f, 2, false);
-		SceneTimer(looper, 0.5f, 0, true);
+		JTimer loop = SceneTimer(looper, 0.5f, 0, true);
 		Engine.Wait(0.3f);
 		t.Pause();
 		JVars.pActiveWindow = 3; // window 0 keeps running whatever window is active
@@ -162,6 +162,15 @@ public class ComponentTests
 		Assert.Empty(log);
 		Engine.Wait(0.4f);
 		Assert.Equal(new[] { "Ring" }, log);
+
+		// Window 0 paused by code runs on again after Resume, whatever window is active.
+		loop.Pause();
+		int rings = loops.Count;
+		Engine.Wait(2f);
+		Assert.Equal(rings, loops.Count);
+		loop.Resume();
+		Engine.Wait(1.2f);
+		Assert.True(loops.Count > rings, "window 0 resumes");
 	}
 
 	static JTween Tweener(int window)
@@ -275,9 +284,25 @@ public class ComponentTests
 		JTween any = Tweener(0);
 		GameObject b = TweenSprite(1);
 		any.AddTween(b, new Vector3(100, 0, 0), 1f, new Hashtable());
-		Engine.Wait(1.5f);
+		// A sprite under an offset parent starts from where it stands.
+		GameObject parent = new GameObject("Parent");
+		parent.transform.position = new Vector3(50, 0, 0);
+		GameObject c = TweenSprite(1);
+		c.transform.parent = parent.transform;
+		c.transform.localPosition = Vector3.zero;
+		Tweener(1).AddTween(c, new Vector3(100, 0, 0), 1f, new Hashtable());
+		Engine.Wait(0.5f);
+		Assert.InRange(c.transform.position.x, 60, 90);
+		Engine.Wait(1f);
 		Assert.Equal(100f, a.transform.position.x);
 		Assert.Equal(100f, b.transform.position.x);
+
+		// A tween of no length is done at once; window 0 moves again after its queue ran empty.
+		late.AddTween(a, new Vector3(0, 0, 0), 0f, new Hashtable());
+		any.AddTween(b, new Vector3(200, 0, 0), 1f, new Hashtable());
+		Engine.Wait(1.5f);
+		Assert.Equal(0f, a.transform.position.x);
+		Assert.Equal(200f, b.transform.position.x);
 	}
 
 	static string Clip(GameObject go)
@@ -600,13 +625,16 @@ public class ComponentTests
 	public void C8_DeepCopyHash_CopiesNestedTablesAndArrays()
 	{
 		Engine.Reset();
-		Hashtable inner = new Hashtable { { "loc", new Vector3(1, 2, 3) }, { "neighbors", Arr("a", "b") }, { "n", 4 } };
+		Hashtable inner = new Hashtable { { "loc", new Vector3(1, 2, 3) }, { "neighbors", Arr("a", "b") }, { "n", 4 }, { "none", null } };
 		Hashtable orig = new Hashtable { { "node", inner }, { "name", "door" }, { "f", 1.5f } };
 		Hashtable copy = RenlaTia.DeepCopyHash(orig);
 		Hashtable cInner = (Hashtable)copy["node"];
 		Assert.NotSame(inner, cInner);
 		Assert.Equal(new Vector3(1, 2, 3), cInner["loc"]);
 		Assert.Equal(new object[] { "a", "b" }, ((IEnumerable)cInner["neighbors"]).Cast<object>());
+		Assert.True(cInner.ContainsKey("none"));
+		Hashtable path = RenlaTia.DeepCopyHash(new Hashtable { { "path", Arr(new Vector3(1, 0, 0), null, "b") } });
+		Assert.Equal(new object[] { new Vector3(1, 0, 0), null, "b" }, ((IEnumerable)path["path"]).Cast<object>());
 		Assert.Equal(4, cInner["n"]);
 		Assert.Equal("door", copy["name"]);
 		Assert.Equal(1.5f, copy["f"]);
