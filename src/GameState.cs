@@ -374,7 +374,7 @@ public class GameState : MonoBehaviour
 	
 	public virtual void EndMonthDepleteSalaries ()
 	{
-		MessageBox messageBox = (MessageBox) pMessageBox.GetComponent<MessageBox>();
+		MessageBox messageBox = pMessageBox.GetComponent<MessageBox>();
 		// The discount is a fraction of the month's salaries. For example, salaries of 10000 with
 		// pSalaryDiscount 0.2 give a reduction of 2000, so 8000 is paid.
 		int salaryReduction = UnityBuiltins.parseInt(pSalaryDiscount * UnityBuiltins.parseFloat(CalculateSalaries()));
@@ -453,10 +453,9 @@ public class GameState : MonoBehaviour
 		while (pMessageBox.activeSelf)
 			yield return null;
 
-		var oppName = "misc";
 		// Each month offers one "misc" opportunity, using a stat of 100 and game level 10 so that
 		// level limits are ignored. It is removed from the pool.
-		string opp = GetOpportunity(oppName, 100, true, 10);
+		string opp = GetOpportunity("misc", 100, true, 10);
 		((Opportunity) pOpportunity.GetComponent(typeof(Opportunity))).Open(opp, false);
 		while (pOpportunity.activeSelf)
 			yield return null;
@@ -505,10 +504,7 @@ public class GameState : MonoBehaviour
 	public virtual int CalculateSalaries ()
 	{
 		int salary = 0;
-		GameObject employee;
-
-		foreach (GameObject iter in pEmployees) {
-			employee = (GameObject)iter;
+		foreach (GameObject employee in pEmployees) {
 			if (((Employee) employee.GetComponent(typeof(Employee))).pID != 0) {
 				salary += ((Employee) employee.GetComponent(typeof(Employee))).pSalary;
 			}
@@ -530,7 +526,7 @@ public class GameState : MonoBehaviour
 		if (!(percentComplete < 1))
 			percentComplete = 1;
 		((UISlider) pHUDRevenue.GetComponent(typeof(UISlider))).sliderValue = percentComplete;
-		((UISlider)pHUDRevenue.GetComponent<UISlider>()).ForceUpdate();
+		pHUDRevenue.GetComponent<UISlider>().ForceUpdate();
 
 		int status = 0;
 		// Promotion sets pStatus to "cutScene", so later calls during the cutscene do not start it
@@ -549,8 +545,7 @@ public class GameState : MonoBehaviour
 	{
 		int total = 0;
 		foreach (int revenue in YTBVars.pRevenueLevels) {
-			int rev = revenue;
-			total += rev;
+			total += revenue;
 		}
 		return total;
 	}
@@ -571,20 +566,14 @@ public class GameState : MonoBehaviour
 	
 	public virtual void StopAllActions ()
 	{
-		GameObject employee;
-		
-		foreach (GameObject iter in pEmployees) {
-			employee = (GameObject)iter;
+		foreach (GameObject employee in pEmployees) {
 			((Employee) employee.GetComponent(typeof(Employee))).CancelTask();
 		}
 	}
 
 	public virtual void StopAllEmployeeTweens ()
 	{
-		GameObject employee;
-		
-		foreach (GameObject iter in pEmployees) {
-			employee = (GameObject)iter;
+		foreach (GameObject employee in pEmployees) {
 			Holoville.HOTween.HOTween.Pause(employee.transform);
 		}
 	}
@@ -614,7 +603,7 @@ public class GameState : MonoBehaviour
 				// The opportunity to hire the chosen boss type is removed, so the player cannot
 				// research their own character.
 				if (opportunity == "employees" + bossType) {
-					((CollectionBase) (pOpportunitiesLeft)).RemoveAt(i);
+					pOpportunitiesLeft.RemoveAt(i);
 					break;
 				}
 			}
@@ -731,18 +720,18 @@ public class GameState : MonoBehaviour
 	//for the player boss
 	public virtual void PlayerBossEnter (int playerBossType)
 	{
-		GameObject pPlayerBoss = pEmployeeTypes[playerBossType];
-		((Employee) pPlayerBoss.GetComponent(typeof(Employee))).pID = pEmployees.length;
+		GameObject playerBoss = pEmployeeTypes[playerBossType];
+		((Employee) playerBoss.GetComponent(typeof(Employee))).pID = pEmployees.length;
 		RenlaTia.ActivateAll(pStatusBox[playerBossType]);
 		((StatusBox) pStatusBox[playerBossType].GetComponent(typeof(StatusBox))).Init();
-		pPlayerBoss.SetActive(true);
-		((Employee) pPlayerBoss.GetComponent(typeof(Employee))).pIsNew = true;
-		((Employee) pPlayerBoss.GetComponent(typeof(Employee))).pIsBoss = true;
+		playerBoss.SetActive(true);
+		((Employee) playerBoss.GetComponent(typeof(Employee))).pIsNew = true;
+		((Employee) playerBoss.GetComponent(typeof(Employee))).pIsBoss = true;
 		
-		((Employee) pPlayerBoss.GetComponent(typeof(Employee))).pEnergy = 5;
-		((Employee) pPlayerBoss.GetComponent(typeof(Employee))).Init();
-		((Employee) pPlayerBoss.GetComponent(typeof(Employee))).PlayerBossEnter();
-		pEmployees.Add(pPlayerBoss);
+		((Employee) playerBoss.GetComponent(typeof(Employee))).pEnergy = 5;
+		((Employee) playerBoss.GetComponent(typeof(Employee))).Init();
+		((Employee) playerBoss.GetComponent(typeof(Employee))).PlayerBossEnter();
+		pEmployees.Add(playerBoss);
 	}
 
 	
@@ -754,7 +743,7 @@ public class GameState : MonoBehaviour
 		// There is no level boss at level 5, so employee stays null. Only the "levelEnd" path that
 		// leads to EndSequence is reached then.
 		if (pLevel != 5) {
-			int employeeType = ((int) YTBVars.pBossList[pLevel]);
+			int employeeType = YTBVars.pBossList[pLevel];
 			employee = pEmployeeTypes[employeeType];
 			((Employee) employee.GetComponent(typeof(Employee))).pID = pEmployees.length;
 			RenlaTia.ActivateAll(pStatusBox[employeeType]);
@@ -812,10 +801,10 @@ public class GameState : MonoBehaviour
 		bossCopy.SetActive(false);
 		yield return new WaitForSeconds(1);
 		ShowConversation("final", "DoNothing", this.gameObject);
-		while (((bool) pDialogue.activeSelf))
+		while (pDialogue.activeSelf)
 			yield return null;
 		ShowProgress();
-		while (((bool) pPromotionScreen.activeSelf))
+		while (pPromotionScreen.activeSelf)
 			yield return null;
 		yield return new WaitForSeconds(0.2f);
 		pFinalSummary.SetActive(true);
@@ -833,7 +822,7 @@ public class GameState : MonoBehaviour
 		if (pBossPurpose == "levelStart") {
 			pWantedPoster.SetActive(true);
 			((WantedPoster) pWantedPoster.GetComponent(typeof(WantedPoster))).Open(pLevel, "levelIntro");
-			while (((bool) pWantedPoster.activeSelf))
+			while (pWantedPoster.activeSelf)
 				yield return null;
 			if (pLevel == 0) {
 				pTutorial.SetActive(true);
@@ -854,7 +843,7 @@ public class GameState : MonoBehaviour
 		else {
 			yield return new WaitForSeconds(0.5f);
 			ShowProgress();
-			while (((bool) pPromotionScreen.activeSelf))
+			while (pPromotionScreen.activeSelf)
 				yield return null;
 			StartCoroutine(LoadNewLevel());
 			pNewLevel = true;
@@ -869,13 +858,13 @@ public class GameState : MonoBehaviour
 		for (int i = 1; i < pEmployees.length; i++) {
 			//avoiding the player in pEmployees[0]
 			compEmployee = (Employee) ((GameObject) pEmployees[i]).GetComponent(typeof(Employee));
-			if (((int) compEmployee.pID) == ((int) id)) {
+			if (compEmployee.pID == id) {
 				// Motivation aimed at the fired employee is ended before the employee leaves the
 				// list.
 				RemoveMotivate(id);
 				((Office) pOffice.GetComponent(typeof(Office))).AddAvailableDesk(compEmployee.pDesk);
 				compEmployee.StartFire();
-				((CollectionBase) (pEmployees)).RemoveAt(i);
+				pEmployees.RemoveAt(i);
 				((EmployeeCard) pEmployeeCard.GetComponent(typeof(EmployeeCard))).Close();
 				break;
 			}
@@ -915,7 +904,7 @@ public class GameState : MonoBehaviour
 		// does not start out marked as motivated.
 		for (int i = 0; i < pMotivatedEmployees.length; i++) {
 			if (RuntimeServices.EqualityOperator(pMotivatedEmployees[i], pEmployees.length)) {
-				((CollectionBase) (pMotivatedEmployees)).RemoveAt(i);
+				pMotivatedEmployees.RemoveAt(i);
 				break;
 			}
 		}
@@ -938,10 +927,7 @@ public class GameState : MonoBehaviour
 	{
 		Employee target = null;
 		int id = 0;
-		GameObject employee;
-
-		foreach (GameObject iter in pEmployees) {
-			employee = (GameObject)iter;
+		foreach (GameObject employee in pEmployees) {
 			target = (Employee) employee.GetComponent(typeof(Employee));
 			// Entries in pMotivatedEmployees follow their employee to the new ID, so motivation
 			// links survive the renumbering.
@@ -990,7 +976,7 @@ public class GameState : MonoBehaviour
 	
 	public virtual void CancelTask ()
 	{
-		MessageBox messageBox = (MessageBox)pMessageBox.GetComponent<MessageBox>();
+		MessageBox messageBox = pMessageBox.GetComponent<MessageBox>();
 		messageBox.AddMessage (new Hashtable {
 		{
 			"title",
@@ -1131,7 +1117,7 @@ public class GameState : MonoBehaviour
 	{
 		for (int i = 0; i < pSellingProducts.length; i++) {
 			if (RuntimeServices.EqualityOperator(pSellingProducts[i], productID)) {
-				((CollectionBase) (pSellingProducts)).RemoveAt(i);
+				pSellingProducts.RemoveAt(i);
 				break;
 			}
 		}
@@ -1141,7 +1127,7 @@ public class GameState : MonoBehaviour
 	{
 		for (int i = 0; i < pAdvertisingProducts.length; i++) {
 			if (RuntimeServices.EqualityOperator(pAdvertisingProducts[i], productID)) {
-				((CollectionBase) (pAdvertisingProducts)).RemoveAt(i);
+				pAdvertisingProducts.RemoveAt(i);
 				break;
 			}
 		}
@@ -1194,7 +1180,7 @@ public class GameState : MonoBehaviour
 	
 	public virtual void DropOpportunity (int id)
 	{
-		((CollectionBase) (pOpportunities)).RemoveAt(id);
+		pOpportunities.RemoveAt(id);
 		((SelectOpportunityMenu) pSelectOpportunityMenu.GetComponent(typeof(SelectOpportunityMenu))).Close();
 		((HUD) pHUD.GetComponent(typeof(HUD))).SetOpportunityText(pOpportunities.length);
 	}
@@ -1209,14 +1195,11 @@ public class GameState : MonoBehaviour
 		string id = null;
 		string opportunity = null;
 		bool equal = false;
-		GameObject employee = null;
 
 		for (int i = 0; i < pOpportunitiesLeft.length; i++) {
 			opportunity = (string)pOpportunitiesLeft[i];
 			equal = false;
-			foreach (GameObject iter in pEmployees) {
-				employee = (GameObject)iter;
-
+			foreach (GameObject employee in pEmployees) {
 				if (((Employee) employee.GetComponent(typeof(Employee))).pOpportunityEarned == opportunity) {
 					equal = true;
 					break;
@@ -1236,7 +1219,7 @@ public class GameState : MonoBehaviour
 				// reserves it through pOpportunityEarned. The pOpportunityEarned check above stops
 				// a second researcher from getting the same one.
 				if (remove) {
-					((CollectionBase) (pOpportunitiesLeft)).RemoveAt(i);
+					pOpportunitiesLeft.RemoveAt(i);
 					ShuffleChanceIfNeeded();
 				}
 				return id;
@@ -1255,10 +1238,8 @@ public class GameState : MonoBehaviour
 	public virtual void ShuffleChanceIfNeeded ()
 	{
 		int chanceLeft = 0;
-		string pName =null;
-		foreach (string blah in pOpportunitiesLeft) {
-			pName = (string) blah;
-			if (RenlaTia.GetData("opportunities", pName, "type") == "misc") {
+		foreach (string opportunity in pOpportunitiesLeft) {
+			if (RenlaTia.GetData("opportunities", opportunity, "type") == "misc") {
 				chanceLeft++;
 				// Stops counting as soon as a third "misc" entry is found, since no refill is
 				// needed then.
@@ -1266,7 +1247,7 @@ public class GameState : MonoBehaviour
 					return ;
 			}
 		}
-		if (((int) chanceLeft) > 2)
+		if (chanceLeft > 2)
 			return ;
 		print("Shuffling!Shuffling!Shuffling!Shuffling!Shuffling!Shuffling!Shuffling!Shuffling!Shuffling!Shuffling!");
 		foreach (object key in (IEnumerable) UnityRuntimeServices.GetProperty(JVars.pData["opportunities"], "Keys")) {
@@ -1302,10 +1283,9 @@ public class GameState : MonoBehaviour
 	{
 		if (!YTBVars.pTutorial.Click("opportunity" + id))
 			return;
-		object pOppID = pOpportunities[id];
 		Sounds.Click();
 		Sounds.Slide();
-		((Opportunity) pOpportunity.GetComponent(typeof(Opportunity))).Open((string) pOppID, true);
+		((Opportunity) pOpportunity.GetComponent(typeof(Opportunity))).Open((string) pOpportunities[id], true);
 	}
 	
 	public virtual void AddProduct (string product)
@@ -1345,16 +1325,13 @@ public class GameState : MonoBehaviour
 
 	public virtual void DropProduct (int intProductID)
 	{
-		object temp = pProductIDs[intProductID];
-		string productID = (string) temp;
+		string productID = (string) pProductIDs[intProductID];
 		
 		// Removes the product from both collections and cancels every employee task tied to it.
 		pProducts.Remove(productID);
-		((CollectionBase) (pProductIDs)).RemoveAt(intProductID);
+		pProductIDs.RemoveAt(intProductID);
 
-		GameObject employee;
-		foreach (GameObject iter in pEmployees) {
-			employee = (GameObject)iter;
+		foreach (GameObject employee in pEmployees) {
 			((Employee) employee.GetComponent(typeof(Employee))).CancelProductTask(productID);
 		}
 	}
@@ -1370,7 +1347,7 @@ public class GameState : MonoBehaviour
 	public virtual void CompleteAdvertise (string type, string productID, float increase)
 	{
 		// While a previous result is on screen, this one waits and is then applied in turn.
-		if (((bool) pAdvertiseResult.activeSelf))
+		if (pAdvertiseResult.activeSelf)
 			StartCoroutine(WaitForAdvertiseAnimation(type, productID, increase));
 		else {
 			StartCoroutine(AnimateAdvertiseResult(productID, increase));
@@ -1385,7 +1362,7 @@ public class GameState : MonoBehaviour
 	
 	public virtual IEnumerator WaitForAdvertiseAnimation (string type, string productID, float increase)
 	{
-		while (((bool) pAdvertiseResult.activeSelf))
+		while (pAdvertiseResult.activeSelf)
 			yield return null;
 		CompleteAdvertise(type, productID, increase);
 	}
@@ -1414,7 +1391,7 @@ public class GameState : MonoBehaviour
 		});
 		yield return new WaitForSeconds(0.6f);
 		((ProductInfo) pAdvertiseResult.GetComponent(typeof(ProductInfo))).AnimateMeter(increase);
-		while (((bool) RuntimeServices.ToBool(((ProductInfo) pAdvertiseResult.GetComponent("ProductInfo")).pMeterAnimationActive)))
+		while (((ProductInfo) pAdvertiseResult.GetComponent("ProductInfo")).pMeterAnimationActive)
 			yield return null;
 		yield return new WaitForSeconds(0.2f);
 		iTween.ScaleTo(pAdvertiseResult, new Hashtable{
@@ -1459,13 +1436,13 @@ public class GameState : MonoBehaviour
 		Hashtable pseudoProduct = (Hashtable) pProducts[productID];
 		Employee compEmployee = (Employee) employee.GetComponent(typeof(Employee));
 		int profitLevel = System.Convert.ToInt32(pseudoProduct["profitLevel"]);
-		int baseProfit = (int) YTBVars.pProfitLevels[profitLevel];
-		float employeeIt = UnityBuiltins.parseFloat(compEmployee.pSell) * 0.01f;
+		int baseProfit = YTBVars.pProfitLevels[profitLevel];
+		float sellFactor = UnityBuiltins.parseFloat(compEmployee.pSell) * 0.01f;
 		float popularity = System.Convert.ToSingle(pseudoProduct["popularity"]);
 		// Profit is base × (sell / 100) × 6 × (popularity + 0.25). For example, base 1000, sell 50
 		// and popularity 0.7 give 1000 × 0.5 × 6 × 0.95 = 2850. The +0.25 means a product at
 		// popularity 0 still earns something.
-		int profit = UnityBuiltins.parseInt(UnityBuiltins.parseFloat(baseProfit) * employeeIt * 6 * (popularity + 0.25f));
+		int profit = UnityBuiltins.parseInt(UnityBuiltins.parseFloat(baseProfit) * sellFactor * 6 * (popularity + 0.25f));
 		// Both "sellBoost" and "allBoost" multiply the rounded profit by pEffectVar, parsed as a
 		// float.
 		if (compEmployee.pEffect == "sellBoost" || compEmployee.pEffect == "allBoost")
@@ -1488,7 +1465,7 @@ public class GameState : MonoBehaviour
 	{
 		for (int i = 0; i < pOpportunities.length; i++) {
 			if (RuntimeServices.EqualityOperator(pOpportunities[i], opp)) {
-				((CollectionBase) (pOpportunities)).RemoveAt(i);
+				pOpportunities.RemoveAt(i);
 				break;
 			}
 		}
@@ -1506,22 +1483,22 @@ public class GameState : MonoBehaviour
 
 		pCash += amount;
 		pHUDCashChange.SetActive(true);
-		tempVector = ((Vector3) pHUDCashChange.transform.localPosition);
+		tempVector = pHUDCashChange.transform.localPosition;
 		tempVector.x = pHUDCash.transform.localPosition.x;
-		pHUDCashChange.transform.localPosition = ((Vector3) tempVector);
-		tempVector = ((Vector3) pHUDCashChange.transform.localPosition);
+		pHUDCashChange.transform.localPosition = tempVector;
+		tempVector = pHUDCashChange.transform.localPosition;
 		tempVector.y = pHUDCash.transform.localPosition.y - 50;
-		pHUDCashChange.transform.localPosition = ((Vector3) tempVector);
+		pHUDCashChange.transform.localPosition = tempVector;
 
 		// Only income counts toward total and monthly revenue. Costs only lower cash.
 		if (amount > 0) {
 			pRevenue += amount;
 			YTBVars.pMonthlyRevenue += amount;
-			((UILabel) pHUDCashChange.GetComponent(typeof(UILabel))).color = (Color) new Color(0, 255, 0);
+			((UILabel) pHUDCashChange.GetComponent(typeof(UILabel))).color = new Color(0, 255, 0);
 			((UILabel) pHUDCashChange.GetComponent(typeof(UILabel))).text = "+$" + amount.ToString("#,#");
 		}
 		else {
-			((UILabel) pHUDCashChange.GetComponent(typeof(UILabel))).color = (Color) new Color(255, 0, 0);
+			((UILabel) pHUDCashChange.GetComponent(typeof(UILabel))).color = new Color(255, 0, 0);
 			((UILabel) pHUDCashChange.GetComponent(typeof(UILabel))).text = "-$" + (amount * -1).ToString("#,#");
 		}
 
@@ -1572,9 +1549,9 @@ public class GameState : MonoBehaviour
 	{
 		((UILabel) pHUDCash.GetComponent(typeof(UILabel))).text = "$" + pCash.ToString("#,0");
 		if (pCash < 0)
-			((UILabel) pHUDCash.GetComponent(typeof(UILabel))).color = (Color) new Color(255, 0, 0);
+			((UILabel) pHUDCash.GetComponent(typeof(UILabel))).color = new Color(255, 0, 0);
 		else
-			((UILabel) pHUDCash.GetComponent(typeof(UILabel))).color = (Color) new Color(0, 255, 0);
+			((UILabel) pHUDCash.GetComponent(typeof(UILabel))).color = new Color(0, 255, 0);
 	}
 
 
@@ -1585,7 +1562,7 @@ public class GameState : MonoBehaviour
 			return;
 		if (!YTBVars.pTutorial.Click("opportunities"))
 			return;
-		if (((bool) pGoalReached.activeSelf) || pEndOfMonth.activeSelf)
+		if (pGoalReached.activeSelf || pEndOfMonth.activeSelf)
 			return;
 		Sounds.Click();
 		((OpportunitiesMenu) pOpportunitiesMenu.GetComponent(typeof(OpportunitiesMenu))).Open();
@@ -1597,7 +1574,7 @@ public class GameState : MonoBehaviour
 	{
 		if (pWantedPoster.activeSelf || pFinalSummary.activeSelf)
 			return;
-		if (((bool) pGoalReached.activeSelf || pEndOfMonth.activeSelf))
+		if (pGoalReached.activeSelf || pEndOfMonth.activeSelf)
 			return;
 		Sounds.Click();
 		((Options) pOptionsMenu.GetComponent(typeof(Options))).Open();
@@ -1609,7 +1586,7 @@ public class GameState : MonoBehaviour
 			return;
 		if (!YTBVars.pTutorial.Click("products"))
 			return;
-		if (((bool) pGoalReached.activeSelf || pEndOfMonth.activeSelf))
+		if (pGoalReached.activeSelf || pEndOfMonth.activeSelf)
 			return;
 		Sounds.Click();
 		((ProductsMenu) pProductsMenu.GetComponent(typeof(ProductsMenu))).Open();
@@ -1622,7 +1599,7 @@ public class GameState : MonoBehaviour
 			return;
 		if (!YTBVars.pTutorial.Click("employees"))
 			return;
-		if (((bool) pGoalReached.activeSelf || pEndOfMonth.activeSelf))
+		if (pGoalReached.activeSelf || pEndOfMonth.activeSelf)
 			return;
 		Sounds.Click();
 		((EmployeesMenu) pEmployeesMenu.GetComponent(typeof(EmployeesMenu)))
@@ -1693,8 +1670,7 @@ public class GameState : MonoBehaviour
 		// order it had when saved.
 		foreach (var product in pProductIDs) {
 
-			Hashtable pseudoProducts;
-			pProducts[product] = pseudoProducts = new Hash
+			pProducts[product] = new Hash
 			{
 				{
 					"id",

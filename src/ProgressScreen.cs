@@ -73,7 +73,7 @@ public class ProgressScreen : MonoBehaviour
         // pop-up and still covers the screen under it.
         float zPos = gameObject.transform.position.z + 1;
         Vector3 tempPosition = pGreyPanel.transform.position;
-        pGreyPanel.transform.position = tempPosition = new Vector3(tempPosition.x, tempPosition.y, zPos);
+        pGreyPanel.transform.position = new Vector3(tempPosition.x, tempPosition.y, zPos);
 
         RenlaTia.ChangeActiveWindow(2, "Main GUI Camera");
 
@@ -100,7 +100,7 @@ public class ProgressScreen : MonoBehaviour
         gameObject.transform.localPosition = new Vector3(0, 7, gameObject.transform.localPosition.z);
         iTween.MoveFrom(gameObject, new Hash() { { "y", gameObject.transform.position.y + 100 }, { "time", 0.7f } });
 
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
 
         float totalTime= 0;
         // With no sales, a short half-second count keeps the screen from pausing for three seconds
@@ -175,7 +175,7 @@ public class ProgressScreen : MonoBehaviour
         gameObject.transform.localPosition = new Vector3(0, 7, gameObject.transform.localPosition.z);
         iTween.MoveFrom(gameObject, new Hash() { { "y", gameObject.transform.position.y + 100 }, { "time", 0.7f } });
 
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
 
         // Move meter
         int level = pCompGameState.pLevel + 1;
@@ -204,7 +204,7 @@ public class ProgressScreen : MonoBehaviour
         for (int i = 0; i < level; i++) {
             // The one-second wait matches each segment's duration, so each cross appears as its
             // segment finishes.
-            yield return new WaitForSeconds((float)1);
+            yield return new WaitForSeconds(1);
             pPosterXs[i].SetActive(true);
             Sounds.PromotionX();
             iTween.ScaleFrom(pPosterXs[i], new Hash() { { "x", pPosterXs[i].transform.localScale.x * 2 }, { "y", pPosterXs[i].transform.localScale.y * 2 }, { "time", 0.25f }, { "easetype", "linear" } });
@@ -237,13 +237,13 @@ public class ProgressScreen : MonoBehaviour
     /// </summary>
     public virtual void SetEndOfMonthMenu()
     {
-        HUD tempHUDScript= (HUD)pCompGameState.pHUD.GetComponent(typeof(HUD));
+        HUD hud = (HUD)pCompGameState.pHUD.GetComponent(typeof(HUD));
 
         pClose.SetActive(false);
 
         UpdateMeter();
 
-        ((UILabel)pTitle.GetComponent(typeof(UILabel))).text = RenlaTia.GetString("salesReport") +" - " + RenlaTia.GetString(YTBVars.pMonths[tempHUDScript.pMonth]+"Full") + ", " + RenlaTia.GetString("year") + " " + tempHUDScript.pYear.ToString();
+        ((UILabel)pTitle.GetComponent(typeof(UILabel))).text = RenlaTia.GetString("salesReport") +" - " + RenlaTia.GetString(YTBVars.pMonths[hud.pMonth]+"Full") + ", " + RenlaTia.GetString("year") + " " + hud.pYear.ToString();
 
         if (pLabelLeft != null)  ((UILabel)pLabelLeft.GetComponent(typeof(UILabel))).text = RenlaTia.GetString("salesThisMonth");
         if (pLabelRight != null) ((UILabel)pLabelRight.GetComponent(typeof(UILabel))).text = RenlaTia.GetString("toNextPromotion");
@@ -369,7 +369,6 @@ public class ProgressScreen : MonoBehaviour
     /// </summary>
     public virtual IEnumerator AnimateDigits(GameObject label, string endValue)
     {
-        string newValue;
         string currentValue;
         string tempString;
         
@@ -465,7 +464,7 @@ public class ProgressScreen : MonoBehaviour
             pStatus.intStatus = pStatus.intStatus + 1;
             pGreyPanel.SetActive(false);
         }
-        else if (!string.IsNullOrEmpty("endLevel"))
+        else
         {
             RenlaTia.ChangeActiveWindow(1, "Main GUI Camera");
         }

@@ -67,15 +67,13 @@ public class TabMenu : UnityEngine.MonoBehaviour
         tweenArgs.Add("time", 0.7f);
         iTween.MoveFrom(this.gameObject, tweenArgs);
         pStatus = "open";
-        UnityEngine.GameObject emp = null;
         Employee compEmp = null;
-        foreach (UnityEngine.GameObject emp_loopVar in pCompGameState.pEmployees)
+        foreach (UnityEngine.GameObject emp in pCompGameState.pEmployees)
         {
-            emp = emp_loopVar;
             compEmp = ((Employee)emp.GetComponent(typeof(Employee)));
             // Shows the angry tutorial once for another employee, not ID 0 and not the active one,
             // whose energy is 33 or below. With energy 34 no hint is shown.
-            if (compEmp.pID != 0 && YTBVars.pNoticeAngry == 0 && compEmp.pID != ((Employee)GameState.pActiveEmployee.GetComponent(typeof(Employee))).pID && !(compEmp.pEnergy > 33) && YTBVars.pNoticeAngry == 0)
+            if (compEmp.pID != 0 && YTBVars.pNoticeAngry == 0 && compEmp.pID != ((Employee)GameState.pActiveEmployee.GetComponent(typeof(Employee))).pID && !(compEmp.pEnergy > 33))
             {
                 pCompGameState.AngryTutorial();
                 break;
@@ -85,9 +83,8 @@ public class TabMenu : UnityEngine.MonoBehaviour
         // The sell hint only appears when nobody is selling, it hasn't been noticed yet and cash
         // is below 5000.
         bool isSelling = false;
-        foreach (UnityEngine.GameObject emp_loopVar0 in pCompGameState.pEmployees)
+        foreach (UnityEngine.GameObject emp in pCompGameState.pEmployees)
         {
-            emp = emp_loopVar0;
             compEmp = ((Employee)emp.GetComponent(typeof(Employee)));
             if (compEmp.pTask == "sell")
             {
@@ -192,7 +189,7 @@ public class TabMenu : UnityEngine.MonoBehaviour
     public virtual void ShowProducts()
     {
         UnityEngine.GameObject card = null;
-        string pID = null;
+        string productID = null;
         // Seven cards, "Product Card 0" to "Product Card 6", are looked up by name. Slots at or
         // above pProductSlots are locked, filled slots come from pProductIDs in order, and free
         // unlocked slots show as empty.
@@ -202,8 +199,8 @@ public class TabMenu : UnityEngine.MonoBehaviour
             if (i >= pCompGameState.pProductSlots) ((ProductCard)card.GetComponent(typeof(ProductCard))).SetCard(i, "locked", 0);
             else if (pCompGameState.pProductIDs.length > i)
             {
-                pID = ((string)pCompGameState.pProductIDs[i]);
-                ((ProductCard)card.GetComponent(typeof(ProductCard))).SetCard(i, pID, Boo.Lang.Runtime.RuntimeServices.UnboxSingle(((System.Collections.Hashtable)pCompGameState.pProducts[pID])["popularity"]), pCompGameState.pSellingProducts);
+                productID = ((string)pCompGameState.pProductIDs[i]);
+                ((ProductCard)card.GetComponent(typeof(ProductCard))).SetCard(i, productID, Boo.Lang.Runtime.RuntimeServices.UnboxSingle(((System.Collections.Hashtable)pCompGameState.pProducts[productID])["popularity"]), pCompGameState.pSellingProducts);
             }
             else ((ProductCard)card.GetComponent(typeof(ProductCard))).SetCard(i, "empty", 0);
         }
