@@ -7,9 +7,9 @@ internal sealed class AnimationCompleteAdapter
 {
 	protected ClipCompleteHandler callback;
 
-	public AnimationCompleteAdapter(ClipCompleteHandler @from)
+	public AnimationCompleteAdapter(ClipCompleteHandler handler)
 	{
-		callback = @from;
+		callback = handler;
 	}
 
 	/// <summary>
@@ -23,8 +23,8 @@ internal sealed class AnimationCompleteAdapter
 	/// <summary>
 	/// Wraps a parameterless handler as a tk2d completion delegate.
 	/// </summary>
-	public static tk2dAnimatedSprite.AnimationCompleteDelegate Adapt(ClipCompleteHandler @from)
+	public static tk2dAnimatedSprite.AnimationCompleteDelegate Adapt(ClipCompleteHandler handler)
 	{
-		return new tk2dAnimatedSprite.AnimationCompleteDelegate(new AnimationCompleteAdapter(@from).Invoke);
+		return new tk2dAnimatedSprite.AnimationCompleteDelegate(new AnimationCompleteAdapter(handler).Invoke);
 	}
 }

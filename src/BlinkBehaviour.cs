@@ -38,26 +38,22 @@ public class BlinkBehaviour : MonoBehaviour
 
 	public virtual void Blink()
 	{
-		int lVal;
 		Vector3 lPos;
-		float lLocZ;
 		Vector3 lPosN;
 		if (pStatus == "on")
 		{
 			// z is saved on each hide, so changes made while shown survive. Hiding pushes z to
 			// 1000000 instead of disabling the object.
 			pLocZ = this.transform.localPosition.z;
-			lVal = 1000000;
 			lPos = this.transform.localPosition;
-			lPos.z = lVal;
+			lPos.z = 1000000;
 			this.transform.localPosition = lPos;
 			pStatus = "off";
 		}
 		else
 		{
-			lLocZ = pLocZ;
 			lPosN = this.transform.localPosition;
-			lPosN.z = lLocZ;
+			lPosN.z = pLocZ;
 			this.transform.localPosition = lPosN;
 			pStatus = "on";
 		}

@@ -79,7 +79,6 @@ public class BounceBehaviour : MonoBehaviour
 				}
 				pDirection = "up";
 			}
-			GameObject lObj = this.gameObject;
 			System.Collections.Hashtable lHash = new Boo.Lang.Hash();
 			lHash.Add("name", "bounce");
 			lHash.Add("islocal", true);
@@ -87,7 +86,7 @@ public class BounceBehaviour : MonoBehaviour
 			lHash.Add("easetype", pEaseType);
 			// Each leg is relative to the current y. Two full legs return to the start.
 			lHash.Add("y", this.gameObject.transform.localPosition.y + pMoveTo);
-			iTween.MoveTo(lObj, lHash);
+			iTween.MoveTo(this.gameObject, lHash);
 			// The wait equals the tween time, so each leg finishes before the next begins.
 			yield return new WaitForSeconds(pTime);
 		}

@@ -32,9 +32,9 @@ public class JButton : MonoBehaviour
 	//Argument in:	Name of the object to find with the callback function (Object), Name of the callback function (String)
 	//Argument out:	none
 	//Return:	none
-	public void Setup (object callbackComponent, string callbackFunction, bool matte, int activeWindow)
+	public void Setup (object callbackObject, string callbackFunction, bool matte, int activeWindow)
 	{
-		pCallbackObject = (GameObject)callbackComponent;
+		pCallbackObject = (GameObject)callbackObject;
 		pCallbackFunction = callbackFunction;
 		pActiveWindow = activeWindow;
 		pMatte = matte;

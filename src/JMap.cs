@@ -124,7 +124,6 @@ public class JMap : MonoBehaviour {
 	//Actual algorithm
 	public object FindPath(String startNode, String endNode) {
 		Array thePath = null;
-		JMap JMap = this;
 		//Name refers to the name of the lookup string table
        // - Loc refers to other loc table, a Vector3
        // - Neighbors refers to the neighbors of that node
@@ -168,7 +167,7 @@ public class JMap : MonoBehaviour {
 		
 		while (dOpenNodes.Count > 0) { //if there are still nodes left that we
 			//havent checked yet
-			Hashtable u = JMap.ShortestDist(dOpenNodes); //find the nearest one...
+			Hashtable u = ShortestDist(dOpenNodes); //find the nearest one...
 			//...and set it as our node (u)
 			
 			if (ToFloat(u["distance"]) == INFINITY) {
@@ -239,8 +238,7 @@ public class JMap : MonoBehaviour {
 		int minDistance = 2;
 		Array newPath = new Array();
 		
-	    Vector3[] vec3s = new Vector3[thePath.length];
-		vec3s = PathToITweenPath(thePath);
+		Vector3[] vec3s = PathToITweenPath(thePath);
 		newPath[0] = vec3s[0];
 		int nI = 0;
 		for (float i = 0; i < smoothness; i += 1) {
@@ -266,8 +264,7 @@ public class JMap : MonoBehaviour {
 	/// </summary>
 	private Hashtable ShortestDist(Hashtable dOpenNodes)
     {
-		Hashtable sdShort = new Hashtable { {"distance", INFINITY} };
-		Hashtable shortest = sdShort;
+		Hashtable shortest = new Hashtable { {"distance", INFINITY} };
         Hashtable node;
 		foreach (DictionaryEntry pair in dOpenNodes)
         {

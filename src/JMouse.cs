@@ -111,7 +111,7 @@ public class JMouse : MonoBehaviour {
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
     	RaycastHit hit;
-    	(this.collider as Collider).Raycast(ray, out hit, Mathf.Infinity);
+    	this.collider.Raycast(ray, out hit, Mathf.Infinity);
     	// A box collider gives no texture coordinate, so the UV is where the hit lies on the box.
     	BoxCollider box = gameObject.GetComponent<BoxCollider>();
     	Vector3 uv = transform.InverseTransformPoint(hit.point) - box.center;

@@ -35,26 +35,23 @@ public class JTween : MonoBehaviour
 
 	public virtual void AddTween(GameObject theSprite, Vector3 p2, float totalTime, Hashtable vars)
 	{
-		JTween lj = this;
-		System.Collections.Hashtable lHash = new Hash();
-		lHash.Add("theSprite", theSprite);
-		lHash.Add("p2", p2);
-		lHash.Add("totalTime", totalTime);
-		lHash.Add("vars", vars);
-		System.Collections.Hashtable newTween = lHash;
+		System.Collections.Hashtable newTween = new Hash();
+		newTween.Add("theSprite", theSprite);
+		newTween.Add("p2", p2);
+		newTween.Add("totalTime", totalTime);
+		newTween.Add("vars", vars);
 		pTweenList.push(newTween);
 		// Only a tween added to an empty queue starts here; later ones wait until DeleteTween
 		// shifts the head off. Update applies its first step in the same frame.
 		if (pTweenList.length == 1)
 		{
-			lj.StartTween();
+			StartTween();
 			Update();
 		}
 	}
 
 	private void DeleteTween()
 	{
-		JTween lj = this;
 		if (pTweenList.length == 0)
 		{
 			pCurrentTween.Clear();
@@ -68,7 +65,7 @@ public class JTween : MonoBehaviour
 			if (pTweenList.length > 0)
 			{
 				pCurrentTween.Clear();
-				lj.StartTween();
+				StartTween();
 			}
 			else
 			{
@@ -84,17 +81,15 @@ public class JTween : MonoBehaviour
 		// The start point is taken when the tween starts, not when it is queued, so a chained move
 		// begins where the previous one ended.
 		nextTween["p1"] = theSprite.transform.position;
-		System.Collections.Hashtable lHash2 = null;
-		Hash lHash3 = new Hash();
-		lHash3.Add("theSprite", nextTween["theSprite"]);
-		lHash3.Add("p1", nextTween["p1"]);
-		lHash3.Add("p2", nextTween["p2"]);
-		lHash3.Add("totalTime", nextTween["totalTime"]);
-		lHash3.Add("vars", nextTween["vars"]);
-		lHash2 = lHash3;
-		System.Collections.Hashtable vars = (System.Collections.Hashtable) lHash2["vars"];
+		Hash currentTween = new Hash();
+		currentTween.Add("theSprite", nextTween["theSprite"]);
+		currentTween.Add("p1", nextTween["p1"]);
+		currentTween.Add("p2", nextTween["p2"]);
+		currentTween.Add("totalTime", nextTween["totalTime"]);
+		currentTween.Add("vars", nextTween["vars"]);
+		System.Collections.Hashtable vars = (System.Collections.Hashtable) currentTween["vars"];
 		JTimer lTimer = ((JTimer) pTimer.GetComponent(typeof(JTimer)));
-		lTimer.pTotalTime = ((float) lHash2["totalTime"]);
+		lTimer.pTotalTime = ((float) currentTween["totalTime"]);
 		lTimer.Reset();
 		lTimer.Resume();
 		// vars is the caller's table, so swellStart, alphaStart and the sprite are written into
@@ -119,27 +114,26 @@ public class JTween : MonoBehaviour
 				vars["tk2dAnimatedSprite"] = sprite2;
 			}
 		}
-		pCurrentTween = lHash2;
+		pCurrentTween = currentTween;
 	}
 
 	private void UpdateTween()
 	{
-		JTween lj = this;
 		System.Collections.Hashtable currentTween = pCurrentTween;
 		if (pCurrentTween.Count == 0)
 		{
 			return;
 		}
-		float percent = lj.GetPercent();
+		float percent = GetPercent();
 		System.Collections.Hashtable vars = (System.Collections.Hashtable) currentTween["vars"];
 		GameObject theSprite = (GameObject) currentTween["theSprite"];
 		if (vars.Contains("alpha"))
 		{
-			lj.UpdateAlpha(percent);
+			UpdateAlpha(percent);
 		}
 		if (vars.Contains("swell"))
 		{
-			lj.UpdateSwell(percent);
+			UpdateSwell(percent);
 		}
 		// The end position is snapped to whole units with z kept. Convert.ToInt32 rounds halves to
 		// even: 3.5 becomes 4, 2.5 becomes 2.
@@ -150,28 +144,28 @@ public class JTween : MonoBehaviour
 			int lY = Convert.ToInt32(p2.y);
 			Vector3 lEndPos = new Vector3(lX, lY, theSprite.transform.position.z);
 			theSprite.transform.position = lEndPos;
-			bool lBool = false;
+			bool lHasOnComplete = false;
 			string lMessage = null;
-			object lObject = null;
+			object lTarget = null;
 			if (vars.Contains("onComplete"))
 			{
 				lMessage = ((string) vars["onComplete"]);
-				lObject = vars["onCompleteObject"];
-				lBool = true;
+				lTarget = vars["onCompleteObject"];
+				lHasOnComplete = true;
 			}
 			// The queue advances before onComplete is sent, so a tween added from the callback
 			// queues behind any remaining ones.
-			lj.DeleteTween();
-			if (lBool)
+			DeleteTween();
+			if (lHasOnComplete)
 			{
 				// onCompleteObject must be a GameObject or a Component, or the cast throws.
-				if (lObject is GameObject)
+				if (lTarget is GameObject)
 				{
-					((GameObject) lObject).SendMessage(lMessage);
+					((GameObject) lTarget).SendMessage(lMessage);
 				}
 				else
 				{
-					((Component) lObject).SendMessage(lMessage);
+					((Component) lTarget).SendMessage(lMessage);
 				}
 			}
 		}
@@ -180,7 +174,7 @@ public class JTween : MonoBehaviour
 			if (vars.Contains("curve"))
 			{
 				// vars["curve"] must hold a Vector2 control point; only x and y are passed.
-				RenlaTia.Loc2(theSprite, lj.Bezier(((Vector2) (Vector3) currentTween["p1"]), ((Vector2) (Vector3) currentTween["p2"]), ((Vector2) vars["curve"]), percent));
+				RenlaTia.Loc2(theSprite, Bezier(((Vector2) (Vector3) currentTween["p1"]), ((Vector2) (Vector3) currentTween["p2"]), ((Vector2) vars["curve"]), percent));
 			}
 			else
 			{
@@ -195,9 +189,9 @@ public class JTween : MonoBehaviour
 		System.Collections.Hashtable currentTween = pCurrentTween;
 		System.Collections.Hashtable vars = (System.Collections.Hashtable) currentTween["vars"];
 		GameObject theSprite = (GameObject) currentTween["theSprite"];
-		float lTest = Convert.ToSingle(vars["swell"]);
+		float lSwell = Convert.ToSingle(vars["swell"]);
 		// Linear from swellStart to swell on x and y. Start 1, swell 2, at 0.25 gives 1.25.
-		float lCurSwell = (((lTest - ((float) vars["swellStart"])) * percentComplete) + ((float) vars["swellStart"]));
+		float lCurSwell = (((lSwell - ((float) vars["swellStart"])) * percentComplete) + ((float) vars["swellStart"]));
 		Vector3 lScale = new Vector3(lCurSwell, lCurSwell, theSprite.transform.localScale.z);
 		theSprite.transform.localScale = lScale;
 	}
@@ -258,15 +252,14 @@ public class JTween : MonoBehaviour
 		{
 			// This can exceed 1 once time overruns; UpdateTween treats any value of 1 or more as
 			// done.
-			percent = ((float) (((JTimer) pTimer.GetComponent(typeof(JTimer))).pTimePassed / (float) pCurrentTween["totalTime"]));
+			percent = ((JTimer) pTimer.GetComponent(typeof(JTimer))).pTimePassed / (float) pCurrentTween["totalTime"];
 		}
 		return percent;
 	}
 
 	public virtual void Update()
 	{
-		JTween lj = this;
-		lj.UpdateTween();
+		UpdateTween();
 	}
 
 	public virtual void DoNothing()

@@ -24,7 +24,7 @@ public class RandomMove : UnityEngine.MonoBehaviour
 
 	public RandomMove()
 	{
-		this.pMoveRate = (float)1;
+		this.pMoveRate = 1;
 	}
 
 	public virtual void Start()

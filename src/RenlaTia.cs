@@ -29,10 +29,8 @@ public class RenlaTia : MonoBehaviour
 	}
 	public static float TextCenterOffset (GameObject labelObject)
 	{
-		float centerOffset;
 		//No idea why it has to be divided by 2, but it does.
-		centerOffset = 0 - (labelObject.GetComponent<UILabel>().relativeSize.x * labelObject.transform.localScale.x / 2);
-		return centerOffset;
+		return 0 - (labelObject.GetComponent<UILabel>().relativeSize.x * labelObject.transform.localScale.x / 2);
 	}
 
 	public static void AddMeshCollider(GameObject @object)
@@ -101,8 +99,7 @@ public class RenlaTia : MonoBehaviour
 
 	public static int ObjectToInt(object theObject)
 	{
-		string objString = theObject.ToString();
-		return UnityBuiltins.parseInt(objString);
+		return UnityBuiltins.parseInt(theObject.ToString());
 	}
 
 	public static void Loc3 (GameObject theSprite, Vector3 theLoc)
@@ -117,10 +114,8 @@ public class RenlaTia : MonoBehaviour
 
 	public static float TotalTime (float ratePerSecond, float distance)
 	{
-		float time;
 		// Zero rate divides a float by zero and yields infinity rather than throwing.
-		time = distance / ratePerSecond;
-		return time;
+		return distance / ratePerSecond;
 	}
 
 	public static void SetText (GameObject theObject, string theText)
@@ -133,9 +128,8 @@ public class RenlaTia : MonoBehaviour
 
 	public static void SetAlpha (GameObject theObject, float alpha)
 	{
-		float theAlpha = alpha;
 		Color theColor = theObject.GetComponent<Renderer>().material.color;
-		theColor.a = theAlpha;
+		theColor.a = alpha;
 		theObject.GetComponent<Renderer>().material.color = theColor;
 		print("should be changing");
 	}
@@ -152,28 +146,28 @@ public class RenlaTia : MonoBehaviour
 		TextAsset xmlFile = (TextAsset)Resources.Load(fileName);
 		XMLParser parser = new XMLParser();
 		XMLNode rootNode = parser.Parse(xmlFile.text);
-		Hashtable newHash = new Hashtable();
+		Hashtable table = new Hashtable();
 		Array keys = new Array();
-		IList ws;
-		object row;
+		IList rows;
+		object cellText;
 		Hashtable workbook = FirstChild(rootNode, "Workbook");
 		// Spreadsheet XML may use prefixed or unprefixed element names, so both are tried.
-		if(workbook.Contains("ss:Worksheet")) ws = (IList)FirstChild(FirstChild(workbook, "ss:Worksheet"), "Table")["Row"];
-		else ws = (IList)FirstChild(FirstChild(workbook, "Worksheet"), "Table")["Row"];
-		string valText = null;
-		int lCount = 0;
-		int ii = 0;
-		foreach(Hashtable ps in ws)
+		if(workbook.Contains("ss:Worksheet")) rows = (IList)FirstChild(FirstChild(workbook, "ss:Worksheet"), "Table")["Row"];
+		else rows = (IList)FirstChild(FirstChild(workbook, "Worksheet"), "Table")["Row"];
+		string rowKey = null;
+		int rowIndex = 0;
+		int column = 0;
+		foreach(Hashtable row in rows)
 		{
 			// Row 0 supplies the column keys; every later row is stored under the text of its
 			// first cell.
-			if(lCount != 0)
+			if(rowIndex != 0)
 			{
-				Hashtable firstCell = FirstChild(ps, "Cell");
+				Hashtable firstCell = FirstChild(row, "Cell");
 				if(firstCell.Contains("Data"))
 				{
-					valText = (string)FirstChild(firstCell, "Data")["_text"];
-					newHash[valText] = new Hashtable();
+					rowKey = (string)FirstChild(firstCell, "Data")["_text"];
+					table[rowKey] = new Hashtable();
 				}
 				else
 				{
@@ -182,19 +176,19 @@ public class RenlaTia : MonoBehaviour
 					break;
 				}
 			}
-			ii = 0;
-			foreach(Hashtable ms in (IList)ps["Cell"])
+			column = 0;
+			foreach(Hashtable cell in (IList)row["Cell"])
 			{
-				row = FirstChild(ms, "Data")["_text"];
-				if(lCount == 0) keys.Push(row);
-				else ((Hashtable)newHash[valText])[keys[ii]] = row;
-				ii++;
+				cellText = FirstChild(cell, "Data")["_text"];
+				if(rowIndex == 0) keys.Push(cellText);
+				else ((Hashtable)table[rowKey])[keys[column]] = cellText;
+				column++;
 			}
-			lCount++;
+			rowIndex++;
 		}
 		// A repeated row key overwrites the earlier row; a repeated fieldName replaces the whole
 		// table.
-		JVars.pData[fieldName] = newHash;
+		JVars.pData[fieldName] = table;
 	}
 
 	public static string GetString (string id)

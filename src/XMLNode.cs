@@ -13,20 +13,17 @@ public class XMLNode : Hash
 
 	public virtual XMLNodeList GetNodeList(string path)
 	{
-		XMLNode xml = this;
-		return xml.GetObject(path) as XMLNodeList;
+		return GetObject(path) as XMLNodeList;
 	}
 
 	public virtual XMLNode GetNode(string path)
 	{
-		XMLNode xml = this;
-		return xml.GetObject(path) as XMLNode;
+		return GetObject(path) as XMLNode;
 	}
 
 	public virtual string GetValue(string path)
 	{
-		XMLNode xml = this;
-		return xml.GetObject(path) as string;
+		return GetObject(path) as string;
 	}
 
 	[Boo.Lang.DuckTyped()]
@@ -64,13 +61,13 @@ public class XMLNode : Hash
 					// value is returned and the cut is logged.
 					if (i != items.Length - 1)
 					{
-						string temp = string.Empty;
+						string pathReached = string.Empty;
 						int i2;
 						for (i2 = 0; i2 <= i; i2++)
 						{
-							temp = temp + ">" + items[i2];
+							pathReached = pathReached + ">" + items[i2];
 						}
-						Debug.Log("xml path search truncated. Wanted: " + path + " got: " + temp);
+						Debug.Log("xml path search truncated. Wanted: " + path + " got: " + pathReached);
 					}
 					return result;
 				}

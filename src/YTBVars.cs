@@ -88,14 +88,14 @@ public class YTBVars : UnityEngine.MonoBehaviour
     /// </summary>
     public static int RevenueGoal(int level)
     {
-        int num = 0;
+        int goal = 0;
 
         for (int i = 0; i <= level; i++)
         {
-            num += YTBVars.pRevenueLevels[i];
+            goal += YTBVars.pRevenueLevels[i];
         }
 
-        return num;
+        return goal;
     }
 
     /// <summary>
