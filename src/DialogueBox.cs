@@ -34,12 +34,11 @@ public class DialogueBox : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		this.pCompGameState = ((GameState)UnityEngine.GameObject.Find("GameState").GetComponent(typeof(GameState)));
-		System.Single tempSize = this.gameObject.transform.localScale.y;
 	}
 
 	public virtual void AddDialogue(System.Collections.Hashtable dialogue)
 	{
-		((System.Collections.IList)this.pDialogues).Add(dialogue);
+		this.pDialogues.Add(dialogue);
 	}
 
 	/// <summary>
@@ -123,13 +122,11 @@ public class DialogueBox : UnityEngine.MonoBehaviour
 		UnityEngine.MonoBehaviour.print(this.pCurrentDialogue["face"]);
 		// Face is an index into pFaceStrings, and " L" is appended to form the sprite name; an
 		// index out of range throws.
-		System.String tempSprite = RuntimeServices.op_Addition(YTBVars.pFaceStrings[RuntimeServices.UnboxInt32(this.pCurrentDialogue["face"])], " L");
-		((UISprite)this.pFace.GetComponent(typeof(UISprite))).spriteName = tempSprite;
+		((UISprite)this.pFace.GetComponent(typeof(UISprite))).spriteName = RuntimeServices.op_Addition(YTBVars.pFaceStrings[RuntimeServices.UnboxInt32(this.pCurrentDialogue["face"])], " L");
 		((UISprite)this.pFace.GetComponent(typeof(UISprite))).MakePixelPerfect();
-		System.Int32 position = -1;
 		UnityEngine.Vector3 facePosition = this.pFace.transform.localPosition;
 		// Sets the face z to -1 each time a line is shown.
-		facePosition.z = ((System.Single)position);
+		facePosition.z = -1;
 		this.pFace.transform.localPosition = facePosition;
 	}
 }

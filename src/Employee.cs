@@ -498,11 +498,11 @@ public class Employee : MonoBehaviour
 				Employee target = (Employee) pMotivateTarget.GetComponent(typeof(Employee));
 				float before = target.pEnergy;
 				target.AdjustEnergy(10 + pMotivate);
-				int energy = (int) (target.pEnergy - before);
+				int increase = (int) (target.pEnergy - before);
 				Sounds.MoraleBoost();
 				StatusBox targetBox = (StatusBox) target.pStatusBox.GetComponent(typeof(StatusBox));
 				if (targetBox.gameObject.activeInHierarchy)
-					targetBox.StartCoroutine(targetBox.AnimateStat("energy", (int) target.pEnergy, energy));
+					targetBox.StartCoroutine(targetBox.AnimateStat("energy", (int) target.pEnergy, increase));
 			}
 			ReleaseMotivateTarget();
 			break;

@@ -76,7 +76,7 @@ public class EmployeesMenu : MonoBehaviour
 			{
 				EmployeeCard empCard = (EmployeeCard) pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard));
 				empCard.SetEmployee((GameObject) pEmployees[i]);
-				((EmployeeCard) pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard))).MakeMenuCard();
+				empCard.MakeMenuCard();
 			}
 			else
 			{

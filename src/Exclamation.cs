@@ -20,17 +20,17 @@ public class Exclamation : MonoBehaviour
 	}
 	
 	public virtual void Switch () {
-		int newYPosition = 0;
+		int yOffset = 0;
 		string easeType = null;
 		
 		// Up moves 10 with a smooth ease and down moves 10 back with a bounce, so the marker
 		// returns to its start each cycle.
 		if (direction == "up") {
-			newYPosition = 10;
+			yOffset = 10;
 			direction = "down";
 			easeType = "easeOutQuad";
 		}else{
-			newYPosition = -10;
+			yOffset = -10;
 			direction = "up";
 			easeType = "easeOutBounce";
 		}
@@ -38,7 +38,7 @@ public class Exclamation : MonoBehaviour
 		moveArgs.Add("islocal", true);
 		moveArgs.Add("speed", 15);
 		moveArgs.Add("easetype", easeType);
-		moveArgs.Add("y", gameObject.transform.localPosition.y + newYPosition);
+		moveArgs.Add("y", gameObject.transform.localPosition.y + yOffset);
 		moveArgs.Add("oncompletetarget", gameObject);
 		// Calling Switch again on completion keeps the bounce going until the object is
 		// deactivated.

@@ -34,7 +34,7 @@ public class FinalSummary : MonoBehaviour
 	}
 	public virtual IEnumerator AnimationSequence ()
 	{
-		string text1 = RenlaTia.GetString("congratulations");
+		string congratsText = RenlaTia.GetString("congratulations");
 		yield return null;
 		pBoard.SetActive(true);
 		Sounds.WantedStart();
@@ -56,17 +56,17 @@ public class FinalSummary : MonoBehaviour
 		
 		pTackRed.SetActive(true);
 // The tack starts 1.1× wider and 1.5× taller, then shrinks to its set scale.
-iTween.ScaleFrom( pTackRed ,new Hashtable{{"scale", new Vector3(float.Parse((pTackRed.transform.localScale.x*1.1f).ToString()), pTackRed.transform.localScale.y*1.5f,1)} ,{"time",.2f} ,{"easetype","linear"}});		
+iTween.ScaleFrom( pTackRed ,new Hashtable{{"scale", new Vector3(pTackRed.transform.localScale.x*1.1f, pTackRed.transform.localScale.y*1.5f,1)} ,{"time",.2f} ,{"easetype","linear"}});		
 		yield return new WaitForSeconds(.2f);
 		
 		pTackBlue.SetActive(true);
-iTween.ScaleFrom( pTackBlue ,new Hashtable{{"scale", new Vector3(float.Parse((pTackBlue.transform.localScale.x*1.1f).ToString()), pTackBlue.transform.localScale.y*1.5f,1)} ,{"time",.2f} ,{"easetype","linear"}});		
+iTween.ScaleFrom( pTackBlue ,new Hashtable{{"scale", new Vector3(pTackBlue.transform.localScale.x*1.1f, pTackBlue.transform.localScale.y*1.5f,1)} ,{"time",.2f} ,{"easetype","linear"}});		
 
 		
 		yield return new WaitForSeconds(.5f);
 		
 		pLabelCongrats.SetActive(true);
-		((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text = text1;
+		((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text = congratsText;
 		// The offset is measured with the full congratulation text, so the label stays put while
 		// the text types in; the label is then cleared.
 		var offset = RenlaTia.TextCenterOffset(pLabelCongrats);
@@ -76,28 +76,28 @@ iTween.ScaleFrom( pTackBlue ,new Hashtable{{"scale", new Vector3(float.Parse((pT
 		((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text = String.Empty;
 		
 		// Each pass appends the character at index label-length, so the label must start empty
-		// (line 72) for its length to count the characters typed so far.
-		while(((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text.Length < text1.Length )
+		// (cleared above) for its length to count the characters typed so far.
+		while(((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text.Length < congratsText.Length )
 		{
 		
 			Sounds.WantedType();
-			((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text+=	(text1)[((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text.Length];
+			((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text+=	(congratsText)[((UILabel)pLabelCongrats.GetComponent(typeof(UILabel))).text.Length];
 			// At 0.2 s per character, with a short sound each time.
 			yield return new WaitForSeconds(.2f);
 			
 		}	
 		yield return new WaitForSeconds(1f);
 		
-		string text2 = RenlaTia.GetString("finalSummary");
+		string summaryText = RenlaTia.GetString("finalSummary");
 		pLabelSummary.SetActive(true);
 		
-		while(((UILabel)pLabelSummary.GetComponent(typeof(UILabel))).text.Length < text2.Length )
+		while(((UILabel)pLabelSummary.GetComponent(typeof(UILabel))).text.Length < summaryText.Length )
 		{
 			// The looping typing sound starts only on the first character and is stopped once
 			// after the loop.
 			if(((UILabel)pLabelSummary.GetComponent(typeof(UILabel))).text.Length == 0)
 			Sounds.Typing();
-			((UILabel)pLabelSummary.GetComponent(typeof(UILabel))).text+=	(text2)[((UILabel)pLabelSummary.GetComponent(typeof(UILabel))).text.Length];
+			((UILabel)pLabelSummary.GetComponent(typeof(UILabel))).text+=	(summaryText)[((UILabel)pLabelSummary.GetComponent(typeof(UILabel))).text.Length];
 			// At 0.04 s per character, a 100-character summary takes about 4 seconds.
 			yield return new WaitForSeconds(.04f);
 		}		

@@ -181,7 +181,7 @@ public class MainMenuState : MonoBehaviour
         Sounds.Click();
         RenlaTia.ActivateAll(pLoadingPanel);
         // The loading panel slides in from y = 1024 to its placed position.
-        iTween.MoveFrom(pLoadingPanel, ((Hashtable)(new Hash { { "y", 1024 }, { "time", 1 }, { "easeType", "easeOutQuint" } })));
+        iTween.MoveFrom(pLoadingPanel, new Hash { { "y", 1024 }, { "time", 1 }, { "easeType", "easeOutQuint" } });
         AudioController.StopAll(1);
         yield return new WaitForSeconds(1.3f);
         Application.LoadLevel("GameState");
@@ -210,9 +210,8 @@ public class MainMenuState : MonoBehaviour
         RenlaTia.ActivateAll(pGreyPanel);
         // The grey panel is placed one unit deeper in z than the name panel, so it dims what is
         // behind without covering the prompt.
-        var z = pEnterNamePanel.transform.localPosition.z + 1;
         var position = pGreyPanel.transform.localPosition;
-        position.z = z;
+        position.z = pEnterNamePanel.transform.localPosition.z + 1;
 
         pGreyPanel.transform.localPosition = position;
     }
@@ -232,14 +231,14 @@ public class MainMenuState : MonoBehaviour
     /// </summary>
     public virtual void SetProfileNames()
     {
-        int activeID = ES2.Load< int > ("data" + "?tag=activeProfile");
-        int[] profiles = ES2.LoadArray< int > ("data" + "?tag=profiles");
+        int activeID = ES2.Load< int > ("data?tag=activeProfile");
+        int[] profiles = ES2.LoadArray< int > ("data?tag=profiles");
         ((UILabel)pActiveNameLabel.GetComponent(typeof(UILabel))).text = ES2.Load< string > ("profile" + activeID + "?tag=name");
         for (int i = 0; i < 3; i++)
-            if (i < ((Array)profiles).Length && profiles[i] != activeID)
+            if (i < profiles.Length && profiles[i] != activeID)
                 ((NameButton)pNameButtons[i].GetComponent(typeof(NameButton))).SetProfile(profiles[i]);
-            else if(i < ((Array)profiles).Length && profiles[i] == activeID)
-                if (((Array)profiles).Length > i+1)
+            else if(i < profiles.Length && profiles[i] == activeID)
+                if (profiles.Length > i+1)
                 {
                     // When the active profile is at i, it swaps forward so the next profile takes
                     // slot i and the active one is skipped at i+1. This only changes the local
@@ -272,7 +271,7 @@ public class MainMenuState : MonoBehaviour
         SetProfileNames();
         // The flag toggles after the panels switch, so the branch above reads the state from
         // before the click.
-        pDropDownOpen = pDropDownOpen == false;
+        pDropDownOpen = !pDropDownOpen;
     }
 
     /// <summary>
@@ -325,15 +324,12 @@ public class MainMenuState : MonoBehaviour
     public virtual int CheckDuplicateProfileName(object name)
     {
         string n = null;
-        int[] profiles = ES2.LoadArray< int > ("data" + "?tag=profiles");
+        int[] profiles = ES2.LoadArray< int > ("data?tag=profiles");
         if (RuntimeServices.EqualityOperator(name, string.Empty))
             return -1;
-        var count = profiles.Length;
-        var index = 0;
-        while (index < count)
+        foreach (int profile in profiles)
         {
-            var i = index++;
-            n = ES2.Load< string > ("profile" + profiles[i] + "?tag=name");
+            n = ES2.Load< string > ("profile" + profile + "?tag=name");
             if (RuntimeServices.EqualityOperator(n, name))
                 return 1;
         }

@@ -139,7 +139,7 @@ public class Opportunity : MonoBehaviour
 		//Set the description
 		pLabelDescription.GetComponent<UILabel>().text = RenlaTia.GetData( "opportunities", id, "description" );
 		
-		//Set te employee text
+		//Set the effect text
 		pLabelEffect.GetComponent<UILabel>().text = RenlaTia.GetData( "opportunities", id, "effect" );
 		
 		//Check purchase button
@@ -600,17 +600,13 @@ public class Opportunity : MonoBehaviour
 		{
 			// The loop starts at index 1, so the entry at index 0 of pEmployees never gets the
 			// morale boost.
-			Object compEmployeeProxy;
 			Employee compEmployee = null;
 			
 			//Loop through list of employees
 			for ( int i = 1; i < pCompGameState.pEmployees.length; i ++ )
 			{
-				//Get curr employee
-				compEmployeeProxy = pCompGameState.pEmployees[i];
-				
 				//Cast into an employee script
-				compEmployee = ( Employee )( ( compEmployeeProxy as GameObject ).GetComponent( typeof( Employee ) ) );
+				compEmployee = ( Employee )( ( pCompGameState.pEmployees[i] as GameObject ).GetComponent( typeof( Employee ) ) );
 				
 				//Boost morale
 				compEmployee.AdjustEnergy( UnityBuiltins.parseFloat( pEffectVar ) );
@@ -673,10 +669,10 @@ public class Opportunity : MonoBehaviour
 	/// </param>
 	public void SellOpportunity( int oppID )
 	{
-		//Convert product id to string
+		//Convert opportunity id to string
 		string oppIDString = pCompGameState.pOpportunities[oppID].ToString();
 		
-		//Get cost of that product
+		//Get cost of that opportunity
 		int cost = UnityBuiltins.parseInt( RenlaTia.GetData( "opportunities", oppIDString, "price" ) );
 		
 		//Drop opportunity to be resold
@@ -1018,7 +1014,7 @@ public class Opportunity : MonoBehaviour
 		
 		// The effect slot counts as free when it holds "none" or an empty string; any other value
 		// counts as an active effect.
-		return ( compEmployee.pEffect != "none" && compEmployee.pEffect != string.Empty ) ? true : false;
+		return compEmployee.pEffect != "none" && compEmployee.pEffect != string.Empty;
 	}
 	
 	/// <summary>

@@ -61,7 +61,7 @@ public class OpportunityCard : MonoBehaviour
 			break;
 		case "employees":
 			//extract employee face from effect variable
-			string employeeString = YTBVars.pFaceStrings[UnityBuiltins.parseInt( effectVar )] + " S";
+			string faceSpriteName = YTBVars.pFaceStrings[UnityBuiltins.parseInt( effectVar )] + " S";
 			
 			//Set employee name
 			pLabelTitle.GetComponent<UILabel>().text = pLabelTitle.GetComponent<UILabel>().text.Replace( "(NAME)", RenlaTia.GetData( "employees", effectVar.ToString(), "name" ) );
@@ -71,7 +71,7 @@ public class OpportunityCard : MonoBehaviour
 			pIcon.SetActive( false );
 
 			//Set the employee face
-			pFace.GetComponent<UISprite>().spriteName = employeeString;
+			pFace.GetComponent<UISprite>().spriteName = faceSpriteName;
 			// MakePixelPerfect resets the scale to the sprite's own size, so the 0.7 shrink must
 			// come after it or it would be undone.
 			pFace.GetComponent<UISprite>().MakePixelPerfect();

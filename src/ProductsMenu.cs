@@ -32,7 +32,6 @@ public class ProductsMenu : MonoBehaviour {
 		// play an animation to show the menu
 		iTween.MoveFrom(this.gameObject, iTween.Hash("y", gameObject.transform.localPosition.y + 100, "time", 0.7f, "isLocal", true));
 		
-		// bring the camera down to orthographic
 		// store the active window
 		pPreviousWindow = JVars.pActiveWindow;
 			

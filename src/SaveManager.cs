@@ -93,10 +93,8 @@ public class SaveManager : MonoBehaviour
     public virtual void  CreateGameSpecificData()
     {
         Hashtable opportunities = JVars.pData["opportunities"] as Hashtable;
-        Hashtable products = JVars.pData["products"] as Hashtable;
         int firstEl = 9;
-        string[] startingOpportunity = new string[1];
-        startingOpportunity = new string[] { "employees9" };
+        string[] startingOpportunity = new string[] { "employees9" };
         // Must run before the saves below use pActiveProfile, which CreateProfile sets first.
         // employees9 is left out of opportunitiesLeft because it is saved as the opening
         // opportunity.
@@ -143,7 +141,7 @@ public class SaveManager : MonoBehaviour
                 // Walks orderID values 0 to Count-1, so the saved list follows orderID, not
                 // hashtable order. A key whose orderID falls outside that range is never added.
                 // The key "employees" + ignore is always left out.
-                if (int.Parse((string)RenlaTia.GetData("opportunities", el, "orderID")) == i && el != "employees" + ignore) {
+                if (int.Parse(RenlaTia.GetData("opportunities", el, "orderID")) == i && el != "employees" + ignore) {
                     theList.Add(el);
                 }
             }

@@ -55,8 +55,8 @@ public class SelectBoss : MonoBehaviour
         // Reparents the check to the chosen button so the fixed local offset (60, 48) places it on
         // that button's corner.
         pCheck.transform.parent = pButtons[buttonID].transform;
-        pCheck.transform.localPosition = pCheck.transform.localPosition = new Vector3(60, pCheck.transform.localPosition.y, pCheck.transform.localPosition.z);
-        pCheck.transform.localPosition = pCheck.transform.localPosition = new Vector3(pCheck.transform.localPosition.x, 48, pCheck.transform.localPosition.z);
+        pCheck.transform.localPosition = new Vector3(60, pCheck.transform.localPosition.y, pCheck.transform.localPosition.z);
+        pCheck.transform.localPosition = new Vector3(pCheck.transform.localPosition.x, 48, pCheck.transform.localPosition.z);
 
         pBossType = pButtonValues[buttonID];
     }

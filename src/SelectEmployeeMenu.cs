@@ -51,21 +51,21 @@ public class SelectEmployeeMenu : MonoBehaviour
         pGreyPanel.SetActive(true);
         float zPos = gameObject.transform.position.z + 1;
         Vector3 tempPosition = pGreyPanel.transform.position;
-        pGreyPanel.transform.position = tempPosition = new Vector3(tempPosition.x, tempPosition.y, zPos);
+        pGreyPanel.transform.position = new Vector3(tempPosition.x, tempPosition.y, zPos);
 
         iTween.MoveFrom(gameObject, new Hash() { { "y", gameObject.transform.localPosition.y + 100 }, { "time", 0.7f }, { "isLocal", true } });
     }
 
     public virtual void SetMenu()
     {
-        Employee  tempEmployee = null;
+        Employee  employee = null;
 
         ((UILabel)pLabelTip.GetComponent(typeof(UILabel))).text = RenlaTia.GetString(pStringVar);
 
         int bigNumber = -10000;
         // Moves the menu far off screen while every child is activated and the cards are filled
         // in, then moves it back to x=0 at the end.
-        gameObject.transform.localPosition = gameObject.transform.localPosition = new Vector3(bigNumber, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
+        gameObject.transform.localPosition = new Vector3(bigNumber, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
         RenlaTia.ActivateAll(gameObject);
 
         for (int i = 1; i <= pEmployeeCards.Length; i++) {
@@ -76,11 +76,11 @@ public class SelectEmployeeMenu : MonoBehaviour
             // Card i shows employee i, so index 0 of the array is never shown and the last card
             // used is length-1. The clickable check reads the same employee.
             if (i < pEmployees.length) {
-                tempEmployee = (Employee)((GameObject)pEmployees[i]).GetComponent(typeof(Employee));
+                employee = (Employee)((GameObject)pEmployees[i]).GetComponent(typeof(Employee));
                 
                 ((EmployeeCard)pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard))).SetEmployee((GameObject) pEmployees[i]);
 
-                if (!tempEmployee.pIsClickable)
+                if (!employee.pIsClickable)
                     ((EmployeeCard)pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard))).Disable();
             }
             else
@@ -91,7 +91,7 @@ public class SelectEmployeeMenu : MonoBehaviour
         }
 
         int newPositionX = 0;
-        transform.localPosition = transform.localPosition=new Vector3(newPositionX, transform.localPosition.y, transform.localPosition.z);
+        transform.localPosition = new Vector3(newPositionX, transform.localPosition.y, transform.localPosition.z);
     }
 
     public virtual void Close()

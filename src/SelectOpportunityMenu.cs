@@ -47,7 +47,7 @@ public class SelectOpportunityMenu : MonoBehaviour
         // Ten units behind this menu on z, where the other pop-ups use one.
         float zPos = gameObject.transform.position.z + 10;
         Vector3 tempPosition = pGreyPanel.transform.position;
-        pGreyPanel.transform.position = tempPosition = new Vector3(tempPosition.x, tempPosition.y, zPos);
+        pGreyPanel.transform.position = new Vector3(tempPosition.x, tempPosition.y, zPos);
     }
 
     public virtual void SetMenu()

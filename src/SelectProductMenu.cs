@@ -29,11 +29,11 @@ public class SelectProductMenu : MonoBehaviour
 		pTargetFunction = targetFunction;
 		pCompGameState = (GameState) GameObject.Find("GameState").GetComponent("GameState");
 		ShowProducts();
-		var go = new Boo.Lang.Hash();
-			go.Add("y", gameObject.transform.localPosition.y + 100);
-			go.Add("time", 0.7f);
-			go.Add("isLocal", true);
-			iTween.MoveFrom(gameObject, go);
+		var moveArgs = new Boo.Lang.Hash();
+			moveArgs.Add("y", gameObject.transform.localPosition.y + 100);
+			moveArgs.Add("time", 0.7f);
+			moveArgs.Add("isLocal", true);
+			iTween.MoveFrom(gameObject, moveArgs);
 		
 		// The window active before opening is saved so Close can restore it after switching to
 		// window 3.
@@ -58,11 +58,11 @@ public class SelectProductMenu : MonoBehaviour
 		pTargetFunction = targetFunction;
 		pCompGameState = (GameState) GameObject.Find("GameState").GetComponent("GameState");
 		ShowProducts();
-		var go = new Boo.Lang.Hash();
-			go.Add("y", gameObject.transform.localPosition.y + 100);
-			go.Add("time", 0.7f);
-			go.Add("isLocal", true);
-			iTween.MoveFrom(gameObject, go);
+		var moveArgs = new Boo.Lang.Hash();
+			moveArgs.Add("y", gameObject.transform.localPosition.y + 100);
+			moveArgs.Add("time", 0.7f);
+			moveArgs.Add("isLocal", true);
+			iTween.MoveFrom(gameObject, moveArgs);
 		pPreviousWindow = JVars.pActiveWindow;
 		RenlaTia.ChangeActiveWindow(3, "Main GUI Camera");
 		RenlaTia.ActivateAll(pGreyPanel);

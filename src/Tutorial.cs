@@ -34,25 +34,25 @@ public class Tutorial : MonoBehaviour {
 		}
 		var num = count;
 		pTutorialItems = new TutorialItem[num];
-		TutorialItem temp = null;
+		TutorialItem item = null;
 		for( int i=0; i<num; i++ ){
-			temp = new TutorialItem ();
-			temp.pID = id + "-" + i.ToString ();
-			temp.pMessage = RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "message" );
-			temp.pClickID = RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "clickID" );
+			item = new TutorialItem ();
+			item.pID = id + "-" + i.ToString ();
+			item.pMessage = RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "message" );
+			item.pClickID = RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "clickID" );
 			print(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "isArrow" ));
 			// Every numeric column is parsed without a fallback, so a missing or non-numeric cell
 			// throws and aborts loading.
-			if(int.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "isArrow" )) == 1) temp.pIsArrow = true;
-			else temp.pIsArrow = false;
-			temp.pBubbleX = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "bubbleX" ));
-			temp.pBubbleY = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "bubbleY" ));
-			temp.pArrowX = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "arrowX" ));
-			temp.pArrowY = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "arrowY" ));
-			temp.pArrowDir = RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "arrowDir" );
-			temp.pDelay = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "delay" ));
-			temp.pActiveWindow = int.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "activeWindow" ));
-			pTutorialItems[i] = temp;
+			if(int.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "isArrow" )) == 1) item.pIsArrow = true;
+			else item.pIsArrow = false;
+			item.pBubbleX = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "bubbleX" ));
+			item.pBubbleY = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "bubbleY" ));
+			item.pArrowX = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "arrowX" ));
+			item.pArrowY = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "arrowY" ));
+			item.pArrowDir = RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "arrowDir" );
+			item.pDelay = float.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "delay" ));
+			item.pActiveWindow = int.Parse(RenlaTia.GetData ("tutorial", id + "-" + i.ToString (), "activeWindow" ));
+			pTutorialItems[i] = item;
 		}
 	}
 	
@@ -95,13 +95,13 @@ public class Tutorial : MonoBehaviour {
 			// Rewrites the expected click so the step advances only when the dialogue box reports
 			// its close.
 			pCurrentItem.pClickID = "dialogueClose";
-			var scr = (DialogueBox)pDialogue.GetComponent ( typeof(DialogueBox) );
+			var dialogueBox = (DialogueBox)pDialogue.GetComponent ( typeof(DialogueBox) );
 			var dialogue = new Boo.Lang.Hash();
 			dialogue.Add ( "dialogue", pCurrentItem.pMessage );
 			dialogue.Add ( "result", "none" );
 			dialogue.Add ( "face", 18 );
 			dialogue.Add ( "name", "??????" );
-			scr.AddDialogue ( dialogue );
+			dialogueBox.AddDialogue ( dialogue );
 			((DialogueBox)pDialogue.GetComponent (typeof(DialogueBox))).Open ();
 			yield break;
 		}
@@ -142,7 +142,7 @@ public class Tutorial : MonoBehaviour {
 			pArrow.SetActive (false);
 		}
 		pBubble.transform.localPosition = new Vector3 (pCurrentItem.pBubbleX, pCurrentItem.pBubbleY, -5);
-		// Offsets the label 5 units further along z than the bubble so it draws in front of it.
+		// Offsets the label 5 units nearer than the bubble (z - 5) so it draws in front of it.
 		pMessage.transform.localPosition = pBubble.transform.localPosition + new Vector3 (0, 0, -5);
 		((UILabel)pMessage.GetComponent (typeof(UILabel))).text = pCurrentItem.pMessage;
 		if (pCurrentItem.pClickID == "bubbleClose")

@@ -75,10 +75,10 @@ public class WantedPoster : MonoBehaviour
 		pGreyPanel.SetActive(true);
 		// Move the grey panel 5 units further along z than the poster so it sits behind the poster
 		// and covers the scene.
-		float y = ((this.gameObject.transform.position).z + 5);
-		Vector3 z = pGreyPanel.transform.position;
-		z.z = y;
-		pGreyPanel.transform.position = z;
+		float greyZ = ((this.gameObject.transform.position).z + 5);
+		Vector3 greyPosition = pGreyPanel.transform.position;
+		greyPosition.z = greyZ;
+		pGreyPanel.transform.position = greyPosition;
 		if (RuntimeServices.EqualityOperator(type, "levelIntro"))
 			StartCoroutine(NextAnimation());
 		else
@@ -131,7 +131,7 @@ public class WantedPoster : MonoBehaviour
 
 		pTackRed.SetActive(true);
 		Hashtable tackRedArgs = new Hashtable();
-		tackRedArgs.Add("scale", new Vector3(UnityBuiltins.parseFloat(pTackRed.transform.localScale.x * 1.1f), pTackRed.transform.localScale.y * 1.5f, 1));
+		tackRedArgs.Add("scale", new Vector3(pTackRed.transform.localScale.x * 1.1f, pTackRed.transform.localScale.y * 1.5f, 1));
 		tackRedArgs.Add("time", 0.2f);
 		tackRedArgs.Add("easetype", "linear");
 		iTween.ScaleFrom(pTackRed, tackRedArgs);
@@ -139,7 +139,7 @@ public class WantedPoster : MonoBehaviour
 
 		pTackBlue.SetActive(true);
 		Hashtable tackBlueArgs = new Hashtable();
-		tackBlueArgs.Add("scale", new Vector3(UnityBuiltins.parseFloat(pTackBlue.transform.localScale.x * 1.1f), pTackBlue.transform.localScale.y * 1.5f, 1));
+		tackBlueArgs.Add("scale", new Vector3(pTackBlue.transform.localScale.x * 1.1f, pTackBlue.transform.localScale.y * 1.5f, 1));
 		tackBlueArgs.Add("time", 0.2f);
 		tackBlueArgs.Add("easetype", "linear");
 		iTween.ScaleFrom(pTackBlue, tackBlueArgs);
@@ -201,7 +201,7 @@ public class WantedPoster : MonoBehaviour
 
 		pTackRed.SetActive(true);
 		Hashtable tackRedArgs = new Hashtable();
-		tackRedArgs.Add("scale", new Vector3(UnityBuiltins.parseFloat(pTackRed.transform.localScale.x * 1.1f), pTackRed.transform.localScale.y * 1.5f, 1));
+		tackRedArgs.Add("scale", new Vector3(pTackRed.transform.localScale.x * 1.1f, pTackRed.transform.localScale.y * 1.5f, 1));
 		tackRedArgs.Add("time", 0.2f);
 		tackRedArgs.Add("easetype", "linear");
 		iTween.ScaleFrom(pTackRed, tackRedArgs);
@@ -209,7 +209,7 @@ public class WantedPoster : MonoBehaviour
 
 		pTackBlue.SetActive(true);
 		Hashtable tackBlueArgs = new Hashtable();
-		tackBlueArgs.Add("scale", new Vector3(UnityBuiltins.parseFloat(pTackBlue.transform.localScale.x * 1.1f), pTackBlue.transform.localScale.y * 1.5f, 1));
+		tackBlueArgs.Add("scale", new Vector3(pTackBlue.transform.localScale.x * 1.1f, pTackBlue.transform.localScale.y * 1.5f, 1));
 		tackBlueArgs.Add("time", 0.2f);
 		tackBlueArgs.Add("easetype", "linear");
 		iTween.ScaleFrom(pTackBlue, tackBlueArgs);
