@@ -58,7 +58,7 @@ public class SelectEmployeeMenu : MonoBehaviour
 
     public virtual void SetMenu()
     {
-        Employee  employee = null;
+        Employee  tempEmployee = null;
 
         ((UILabel)pLabelTip.GetComponent(typeof(UILabel))).text = RenlaTia.GetString(pStringVar);
 
@@ -76,11 +76,11 @@ public class SelectEmployeeMenu : MonoBehaviour
             // Card i shows employee i, so index 0 of the array is never shown and the last card
             // used is length-1. The clickable check reads the same employee.
             if (i < pEmployees.length) {
-                employee = (Employee)((GameObject)pEmployees[i]).GetComponent(typeof(Employee));
+                tempEmployee = (Employee)((GameObject)pEmployees[i]).GetComponent(typeof(Employee));
                 
                 ((EmployeeCard)pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard))).SetEmployee((GameObject) pEmployees[i]);
 
-                if (!employee.pIsClickable)
+                if (!tempEmployee.pIsClickable)
                     ((EmployeeCard)pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard))).Disable();
             }
             else
